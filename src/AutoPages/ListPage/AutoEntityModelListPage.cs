@@ -1,0 +1,43 @@
+using Torrivo.Web.UI.AutoPages.Config;
+using Torrivo.Web.Shared.Models;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Authorization;
+
+namespace Torrivo.Web.UI.AutoPages.ListPage;
+
+/// <summary>
+/// Generic list page that passes its identifier and config to ListPage for the given list and
+/// filter models.
+/// </summary>
+[Authorize]
+public class AutoEntityModelListPage<TListModel, TFilterModel> : BaseAutoPage
+    where TListModel : IEntityListModel
+    where TFilterModel : new()
+{
+    [Parameter]
+    public ListPageConfig? PageConfig { get; set; }
+
+    protected ListPageConfig? _config;
+
+    public override async Task SetParametersAsync(ParameterView parameters)
+    {
+        // Assigns the incoming parameters manually so the config can be captured before the
+        // lifecycle runs.
+        parameters.SetParameterProperties(this);
+
+        _config = PageConfig;
+
+        // Passes empty parameters because the properties are already set; passing the originals
+        // again would reassign them.
+        await base.SetParametersAsync(ParameterView.Empty);
+    }
+
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+        __builder.OpenComponent<ListPage<TListModel, TFilterModel>>(0);
+        __builder.AddComponentParameter(1, "Identifier", AutoPageIdentifier);
+        __builder.AddComponentParameter(2, "PageConfig", _config);
+        __builder.CloseComponent();
+    }
+}

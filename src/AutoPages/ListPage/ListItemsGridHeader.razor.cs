@@ -1,0 +1,9 @@
+using Microsoft.AspNetCore.Authorization;
+
+
+namespace Torrivo.Web.UI.AutoPages.ListPage;
+
+[Authorize]
+public partial class ListItemsGridHeader<TListModel>
+{
+}

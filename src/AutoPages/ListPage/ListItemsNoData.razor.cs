@@ -1,0 +1,8 @@
+using Microsoft.AspNetCore.Authorization;
+
+namespace Torrivo.Web.UI.AutoPages.ListPage;
+
+[Authorize]
+public partial class ListItemsNoData<TListModel>
+{
+}

@@ -1,0 +1,16 @@
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace Torrivo.Web.UI.AutoPages.ListPage;
+
+/// <summary>
+/// Renders nothing.
+/// </summary>
+[Authorize]
+public class _Imports : ComponentBase
+{
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+    }
+}

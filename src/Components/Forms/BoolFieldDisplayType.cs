@@ -1,0 +1,10 @@
+namespace Torrivo.Web.UI.Components.Forms;
+
+/// <summary>
+/// How a boolean field is shown on a form.
+/// </summary>
+public enum BoolFieldDisplayType
+{
+    Checkbox,
+    Toggle
+}

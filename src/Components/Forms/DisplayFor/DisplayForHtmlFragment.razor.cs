@@ -1,0 +1,30 @@
+using Torrivo.Web.Shared.Models.RichText;
+using Torrivo.Web.UI.Services.HtmlEditor;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+namespace Torrivo.Web.UI.Components.Forms.DisplayFor;
+
+[Authorize]
+public class DisplayForHtmlFragment : DisplayFor<HtmlFragmentModel>
+{
+    [Inject]
+    private IHtmlEditorWrapper HtmlEditor { get; set; }
+
+
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+        __builder.OpenElement(0, "display-for");
+        __builder.AddAttribute(1, "type", "html-fragment");
+        __builder.OpenElement(2, "div");
+        __builder.AddAttribute(3, "class", HtmlEditor.DisplayClass);
+        __builder.AddMarkupContent(4, Value.Body);
+        __builder.CloseElement();
+        __builder.CloseElement();
+    }
+
+    protected override void OnInitialized()
+    {
+        Value = Value ?? new HtmlFragmentModel();
+    }
+}

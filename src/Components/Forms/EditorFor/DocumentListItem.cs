@@ -1,0 +1,46 @@
+using Torrivo.Web.Shared.Models.Documents;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using System.Threading.Tasks;
+
+namespace Torrivo.Web.UI.Components.Forms.EditorFor;
+
+/// <summary>
+/// Renders and displays an item in a document editor list, containing a preview of the document
+/// </summary>
+[Authorize]
+public class DocumentListItem : ComponentBase
+{
+    /// <summary>
+    /// This is our Cascaded EditorFor from EditorForDocumentList. If not set, then we cannot function for updating state (removing items, callbacks etc.)
+    /// </summary>
+    [CascadingParameter] public EditorForDocumentList ParentEditor { get; set; } = default!;
+
+    /// <summary>
+    /// Thie item this list renders
+    /// </summary>
+    [Parameter][EditorRequired] public DocumentSummaryModel Document { get; set; } = default!;
+
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    {
+        __builder.OpenElement(0, "document-list-item");
+        __builder.AddAttribute(1, "torrivo-document-list-item");
+        __builder.OpenComponent<DisplayFor<DocumentSummaryModel>>(2);
+        __builder.AddComponentParameter(3, "Value", Document);
+        __builder.CloseComponent();
+        __builder.AddMarkupContent(4, "\r\n    ");
+        __builder.OpenElement(5, "button");
+        __builder.AddAttribute(6, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DeleteItem));
+        __builder.AddAttribute(7, "torrivo-document-list-item");
+        __builder.AddContent(8, "Delete");
+        __builder.CloseElement();
+        __builder.CloseElement();
+    }
+
+    /// <summary>
+    /// Action to occur when this document editor is clicked
+    /// </summary>
+    /// <returns>Async task</returns>
+    protected Task DeleteItem() => ParentEditor.DeleteItem(Document);
+}

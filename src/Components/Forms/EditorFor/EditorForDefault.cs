@@ -1,0 +1,96 @@
+using Torrivo.Utilities;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+using System.Collections;
+using System.Linq.Expressions;
+
+namespace Torrivo.Web.UI.Components.Forms.EditorFor;
+
+
+/// <summary>
+/// Provides default HTML editor behaviours for a given Object Entity.
+/// (EXPERIMENTAL) Suport is best effort. You should probably use custom EditorForTemplate.
+/// </summary>
+[Authorize]
+public class EditorForDefault<TObject> : EditorFor<TObject>
+{
+    [Inject] public required ModelPropertyDisplayProvider<TObject> ModelPropertyDisplayProvider { protected get; init; } = default!; 
+
+    /// <summary>
+    /// Generally assumes TObject is a Class or struct (that is not primitive). We search for properties with the [Display] annotation.
+    /// Everything else is ignored. If you want full behaviour, use custom EditorForTemplate.
+    /// </summary>
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    {
+        var type = typeof(TObject);
+        var ilist = type.IsAssignableTo(typeof(IList));
+
+        __builder.OpenElement(0, "editor-for");
+        __builder.AddAttribute(1, "class", CssClass);
+        __builder.AddAttribute(2, "type", type.cssformat());
+        __builder.AddAttribute(3, "default", true);
+
+        if (type.IsEnumOrNullableEnum())
+        {
+            __builder.OpenComponent<EditorForEnum<TObject>>(4);
+            __builder.AddComponentParameter(5, "Value", (object)Value);
+            __builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<TObject>(this, v =>
+            {
+                return HandleValueChanged(v);
+            }));
+            __builder.CloseComponent();
+        }
+        else if (ilist && Value != null) // Custom control for inline IList / IEnumerable<T>
+        {
+            __builder.OpenComponent<DynamicComponent>(7);
+            __builder.AddComponentParameter(8, "Type", GetInlineListComponentType());
+            __builder.AddComponentParameter(9, "Parameters", GetInlineListParameters());
+            __builder.CloseComponent();
+        }
+        else if (typeof(TObject).IsClass) // We can potentially iterate the object if it is a class type => search its properties
+        {
+            // search the object for properties with the Display attribute
+            // create inline editors using the FormFieldForProperty component (requires Value to be at least a new(); subject to protection otherwise)
+            var properties = ModelPropertyDisplayProvider.GetDisplayProperties();
+            foreach (var p in properties)
+            {
+                __builder.OpenComponent<FormFieldForProperty>(10);
+                __builder.AddComponentParameter(11, "Reciever", this);
+                __builder.AddComponentParameter(12, "Owner", Value);
+                __builder.AddComponentParameter(13, "Property", p);
+                __builder.AddComponentParameter(14, "Disabled", Disabled);
+                __builder.CloseComponent();
+            }
+        }
+        else
+        {
+            __builder.OpenElement(15, "span");
+            __builder.AddContent(16, "Cannot create default behaviour for 'EditorFor{");
+            __builder.AddContent(17, typeof(TObject));
+            __builder.AddContent(18, "}'");
+            __builder.CloseElement();
+        }
+
+        __builder.CloseElement();
+    }
+
+    protected override void OnInitialized()
+    {
+        // used to prevent annoying runtime crashes when trying to render out nested FormFieldForProperty components
+        Value = Value ?? Activator.CreateInstance<TObject>();
+    }
+
+    private System.Type? GetInlineListComponentType()
+    {
+        // Single() requires exactly one generic argument, so a non-generic IList such as ArrayList
+        // or an array type throws here.
+        var inner = typeof(TObject).GetGenericArguments().Single();
+        var cls = typeof(EditorForInlineList<>).MakeGenericType(inner); // Use urinary generc type abstraction with reflection
+        return cls;
+    }
+
+    private IDictionary<string, object?> GetInlineListParameters() => new Dictionary<string, object?>()
+    {
+        { "Value", Value },
+    };
+}

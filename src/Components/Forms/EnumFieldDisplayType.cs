@@ -1,0 +1,10 @@
+namespace Torrivo.Web.UI.Components.Forms;
+
+/// <summary>
+/// How an enum field is shown on a form.
+/// </summary>
+public enum EnumFieldDisplayType
+{
+    Radio,
+    DropDown
+}

@@ -1,0 +1,10 @@
+namespace Torrivo.Web.UI.Services.Addresses.Google
+{
+    /// <summary>
+    /// Settings holder for the maps API key.
+    /// </summary>
+    public class GoogleApiSettings
+    {
+        public string? Key { get; set; }
+    }
+}
