@@ -32,6 +32,9 @@ public class ServiceRegistry : IServiceRegistry
 	{
 		services.AddAllAsScoped<IAppInitializationAction>();
 
+		// One instance, so the values UISetup writes reach TorrivoApp and the layout.
+		services.AddSingleton<UIGlobalConfig>();
+
 		services.AddTorrivoDialog();
 		services.AddTorrivoWindowSizeService();
 

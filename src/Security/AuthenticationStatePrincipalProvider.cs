@@ -13,7 +13,7 @@ namespace Torrivo.Web.UI.Security
     /// Holds the current user from the authentication state and keeps it current by listening for
     /// changes.
     /// </summary>
-    public class AuthenticationStatePrincipalProvider : IPrincipalProvider, ISetupAction
+    public partial class AuthenticationStatePrincipalProvider : IPrincipalProvider, ISetupAction
     {
         private ClaimsPrincipal? _principal;
 

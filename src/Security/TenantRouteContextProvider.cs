@@ -8,13 +8,13 @@ namespace Torrivo.Web.UI.Security
 {
     public class TenantRouteContextProvider
     {
-        [Inject]
+        [Torrivo.DependencyInjection.Inject]
         public required NavigationManager _navMgr { protected get; init; }
 
-        [Inject]
+        [Torrivo.DependencyInjection.Inject]
         public required TenantSwitchUrlHelper _urlHelper { protected get; init; }
 
-        [Inject]
+        [Torrivo.DependencyInjection.Inject]
         public required ILogger<TenantRouteContextProvider> _logger { protected get; init; }
 
         /// <summary>

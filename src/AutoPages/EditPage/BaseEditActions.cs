@@ -1,6 +1,7 @@
 using Torrivo.Web.Shared.Models;
 using Torrivo.Web.UI.AutoPages.ActionProviders;
 using Torrivo.Web.UI.AutoPages.Actions;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Torrivo.Utilities;
 

@@ -2,6 +2,7 @@ using Torrivo.Web.Shared.Models;
 using Torrivo.Web.Shared.Services.Crud;
 using Blazored.FluentValidation;
 using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 
 namespace Torrivo.Web.UI.AutoPages.EditPage;

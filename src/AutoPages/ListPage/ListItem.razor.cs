@@ -12,7 +12,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using static Torrivo.Web.UI.AutoPages.ActionProviders.BaseListItemModelActionProvider<string>;
 
 namespace Torrivo.Web.UI.AutoPages.ListPage;
 

@@ -5,6 +5,7 @@ using Torrivo.Web.Shared.Models.Ordering;
 using Torrivo.Web.Shared.Services;
 using Torrivo.Web.UI.Services.DataSource;
 using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using PropertyInfo = System.Reflection.PropertyInfo;
 

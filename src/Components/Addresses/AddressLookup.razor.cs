@@ -17,10 +17,10 @@ namespace Torrivo.Web.UI.Components.Addresses;
 [ExplicitOnly]
 public class AddressLookup : EditorFor<AddressModel>
 {
-    [Inject]
+    [Microsoft.AspNetCore.Components.Inject]
     private AddressLookupMapper _addressLookupMapper { get; set; } = null!;
 
-    [Inject]
+    [Microsoft.AspNetCore.Components.Inject]
     private Microsoft.Extensions.Configuration.IConfiguration _config { get; set; } = null!;
 
     /// <summary>

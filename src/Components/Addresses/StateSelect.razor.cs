@@ -3,6 +3,7 @@ using Torrivo.Web.Shared.Models.Filtering;
 using Torrivo.Web.Shared.Services;
 using Torrivo.Web.UI.Components.Forms;
 using Torrivo.Web.UI.Components.Forms.EntitySelect;
+using Torrivo.Web.UI.Components.Forms.SummaryFor;
 using Torrivo.Web.UI.Components.Select;
 using Torrivo.Web.UI.Services.Addresses;
 

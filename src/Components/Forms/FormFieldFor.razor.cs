@@ -1,6 +1,7 @@
 using Torrivo.Utilities;
 using Torrivo.Web.UI.Components.Forms.Config;
 using Torrivo.Web.UI.Components.Forms.DisplayFor;
+using Torrivo.Web.UI.Components.Forms.FieldEditor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -97,14 +97,3 @@ public abstract class SingleSelectDropdownComponentBase<TItem> : EditorFor<TItem
     }
 }
 
-/// <summary>
-/// The contract that option and chosen-option children use to reach their parent select through a
-/// cascading parameter.
-/// </summary>
-public interface ISelectComponent<TItem>
-{
-    public bool Disabled { get; }
-    public Task DeselectItem(TItem item);
-    public Task SelectItem(TItem item);
-    public bool IsSelected(TItem item);
-}

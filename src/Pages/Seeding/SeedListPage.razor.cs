@@ -1,5 +1,4 @@
 using Torrivo.Web.Shared.Models.Seeding;
-using Torrivo.Web.UI.Extensions;
 using Torrivo.Web.UI.Services.DataSource;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

@@ -9,6 +9,8 @@ namespace Torrivo.Web.UI.Services.Addresses
     {
         /// <summary>
         /// Find any matching addresses
+        /// Finds candidate addresses for search text; each carries an identifier used with Get for full
+        /// details.
         /// </summary>
         public Task<List<AddressLookupSelectInfo>> Find(string address);
 

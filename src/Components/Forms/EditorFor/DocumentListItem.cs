@@ -1,3 +1,4 @@
+using Torrivo.Web.UI.Components.Forms.DisplayFor;
 using Torrivo.Web.Shared.Models.Documents;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
