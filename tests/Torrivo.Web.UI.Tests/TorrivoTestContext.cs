@@ -25,7 +25,7 @@ public class TorrivoTestContext : BunitContext
 		Services.AddSingleton<IConfiguration>(configuration);
 		Services.AddSingleton<ILogoProvider, BlankLogoProvider>();
 		Services.AddSingleton<IHostEnvironment>(new TestHostEnvironment());
-		Services.AddServiceRegistries(new AssemblyRegistry(), configuration);
+		Services.AddServiceRegistries(new Torrivo.Web.UI.Host.HostAssemblyRegistry(), configuration);
 		Services.UseServiceProviderFactory(new InjectingServiceProviderFactory());
 	}
 
