@@ -23,6 +23,9 @@ using Torrivo.Web.UI.Components.Forms.EditorFor.ThemePalette;
 using Torrivo.Web.UI.Components.Dialogs.MessageBox;
 using Torrivo.Web.Shared.Models.Snippets;
 using Torrivo.Web.Shared.Services;
+using Torrivo.Web.UI.Security;
+using Torrivo.Web.UI.Services.Navigation;
+using Torrivo.Web.UI.Services.Notifications;
 
 namespace Torrivo.Web.UI.Config;
 
@@ -77,5 +80,15 @@ public class ServiceRegistry : IServiceRegistry
 		services.AddScoped<MessageBoxService>();
 
 		services.AddTransient<IDownloadHelper, DownloadHelper>();
+
+		// Each component that injects a data source gets its own.
+		services.AddTransient(typeof(PageableListDataSource<,>));
+		services.AddTransient(typeof(PageableSelectDataSource<>));
+		services.AddTransient(typeof(DisplayDataSource<>));
+
+		services.AddSingleton<ContrastColorService>();
+		services.AddScoped<NavigationManagerSerializer>();
+		services.AddScoped<NotificationsViewModel>();
+		services.AddScoped<TenantRouteContextProvider>();
 	}
 }

@@ -1,11 +1,9 @@
 using Microsoft.Extensions.DependencyInjection;
 using Bunit;
 using Microsoft.Extensions.Configuration;
-using Microsoft.Extensions.FileProviders;
 using Microsoft.Extensions.Hosting;
 using Torrivo.DependencyInjection;
-using Torrivo.Web.Shared.Monitoring.Branding;
-using Torrivo.Web.UI;
+using Torrivo.Web.UI.Host;
 
 namespace Torrivo.Web.UI.Tests;
 
@@ -23,27 +21,10 @@ public class TorrivoTestContext : BunitContext
 			.Build();
 		JSInterop.Mode = JSRuntimeMode.Loose;
 		Services.AddSingleton<IConfiguration>(configuration);
-		Services.AddSingleton<ILogoProvider, BlankLogoProvider>();
-		Services.AddSingleton<IHostEnvironment>(new TestHostEnvironment());
-		Services.AddServiceRegistries(new Torrivo.Web.UI.Host.HostAssemblyRegistry(), configuration);
+		Services.AddSingleton<IHostEnvironment>(new HostEnvironment(Environments.Development));
+		Services.AddServiceRegistries(new HostAssemblyRegistry(), configuration);
 		Services.UseServiceProviderFactory(new InjectingServiceProviderFactory());
 	}
 
 	public async Task SetupAsync() => await SetupActionRunner.RunAsync(Services);
-}
-
-/// <summary>
-/// The host's part: a logo for the layout.
-/// </summary>
-public class BlankLogoProvider : ILogoProvider
-{
-	public Task<string?> GetLogoSrc() => Task.FromResult<string?>("logo.png");
-}
-
-public class TestHostEnvironment : IHostEnvironment
-{
-	public string EnvironmentName { get; set; } = Environments.Development;
-	public string ApplicationName { get; set; } = "Torrivo.Web.UI.Tests";
-	public string ContentRootPath { get; set; } = AppContext.BaseDirectory;
-	public IFileProvider ContentRootFileProvider { get; set; } = new NullFileProvider();
 }

@@ -19,6 +19,12 @@ namespace Torrivo.Web.UI.Services.Addresses
             services.AddTransient<ISelectModelService<CountryModel>, CountrySelectService>();
             // Requests for the base state data source type receive the country-aware subclass.
             services.AddTransient<PageableSelectDataSource<StateModel>, StateSelectDataSource>();
+            // StateSelect injects the subclass itself.
+            services.AddTransient<StateSelectDataSource>();
+
+            services.AddTransient<AddressLookupMapper>();
+            services.AddTransient<CountryAndStateProvider>();
+            services.AddScoped<GooglePlacesService>();
 
             // Provider - default to google
             services.AddTransient<IAddressLookupDataProvider, GoogleAddressLookupDataProvider>();
