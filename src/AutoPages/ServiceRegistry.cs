@@ -5,6 +5,7 @@ using Torrivo.Web.UI.AutoPages.ActionProviders.Helpers;
 using Torrivo.Web.UI.AutoPages.ListPage;
 using Torrivo.Web.UI.AutoPages.ListPage.Services;
 using Torrivo.Web.UI.AutoPages.DisplayPage;
+using Torrivo.Web.Shared.Services;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -25,6 +26,7 @@ public class ServiceRegistry : IServiceRegistry
         services.AddScoped(typeof(IModelPageTitleProvider<>), typeof(ModelPageTitleProvider<>));
         services.AddScoped(typeof(IListItemTitleProvider<>), typeof(ListItemTitleProvider<>));
         services.AddScoped(typeof(IListItemPropertyProvider<>), typeof(ListItemPropertyProvider<>));
+        services.AddScoped(typeof(IListItemOrderOptionsProvider<>), typeof(ListItemOrderOptionsProvider<>));
 
         RegisterListPageComponents(services);
         RegisterDisplayPageComponents(services);

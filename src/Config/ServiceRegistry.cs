@@ -23,6 +23,8 @@ using Torrivo.Web.UI.Components.Forms.EditorFor.ThemePalette;
 using Torrivo.Web.UI.Components.Dialogs.MessageBox;
 using Torrivo.Web.Shared.Models.Snippets;
 using Torrivo.Web.Shared.Services;
+using Torrivo.Web.Shared.Mapping;
+using Torrivo.Web.UI.Components.Documents;
 using Torrivo.Web.UI.Security;
 using Torrivo.Web.UI.Services.Navigation;
 using Torrivo.Web.UI.Services.Notifications;
@@ -80,6 +82,8 @@ public class ServiceRegistry : IServiceRegistry
 		services.AddScoped<MessageBoxService>();
 
 		services.AddTransient<IDownloadHelper, DownloadHelper>();
+		services.AddTransient<HttpResponseMessageToDocumentDataMapper>();
+		services.AddTransient<ByteUploadClient>();
 
 		// Each component that injects a data source gets its own.
 		services.AddTransient(typeof(PageableListDataSource<,>));

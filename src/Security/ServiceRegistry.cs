@@ -21,6 +21,7 @@ namespace Torrivo.Web.UI.Security
             services.AddSingleton<ISetupAction>(s => s.GetRequiredService<AuthenticationStatePrincipalProvider>());
             services.AddSingleton<IPrincipalProvider>(s => s.GetRequiredService<AuthenticationStatePrincipalProvider>());
 #pragma warning restore CS8603 // Possible null reference return.
+            services.AddScoped<ITorrivoSignoutManager, TorrivoSignoutManager>();
         }
     }
 }

@@ -3,10 +3,16 @@
 namespace Torrivo.Web.Shared.Models.Mailer;
 
 /// <summary>
-/// A row of the logged e-mail list.
+/// A row of the logged e-mail list. Subject comes first, so list cards take it as their title.
 /// </summary>
 public class LoggedEmailSummaryModel : IEntityListModel
 {
+	public string Subject { get; set; } = "";
+
+	public string To { get; set; } = "";
+
+	public DateTime CreatedAt { get; set; }
+
 	public Guid Id { get; set; }
 }
 

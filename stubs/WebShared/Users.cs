@@ -82,9 +82,14 @@ namespace Torrivo.Web.Shared.Models.Users
 		public TenantModel? Tenant { get; set; }
 	}
 
-	public class ApplicationRoleSummaryModel
+	/// <summary>
+	/// An entity model, so summaries show its Name.
+	/// </summary>
+	public class ApplicationRoleSummaryModel : IEntityModel
 	{
 		public Guid Id { get; set; }
+
+		public string Name { get; set; } = "";
 	}
 }
 

@@ -1,4 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components.Authorization;
 using Bunit;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Hosting;
@@ -15,13 +18,19 @@ public class TorrivoTestContext : BunitContext
 {
 	public TorrivoTestContext(bool signInDisabled = true, IDictionary<string, string?>? settings = null)
 	{
+		// The host's own settings (with the stand-in server's data), then the test's overrides.
 		var configuration = new ConfigurationBuilder()
+			.AddJsonFile(Path.Combine(AppContext.BaseDirectory, "appsettings.json"))
 			.AddInMemoryCollection(new Dictionary<string, string?> { ["TorrivoSpaOAuthSettings:Disabled"] = signInDisabled.ToString() })
 			.AddInMemoryCollection(settings ?? new Dictionary<string, string?>())
 			.Build();
 		JSInterop.Mode = JSRuntimeMode.Loose;
 		Services.AddSingleton<IConfiguration>(configuration);
 		Services.AddSingleton<IHostEnvironment>(new HostEnvironment(Environments.Development));
+		// bunit's sign-in placeholders would shadow the registries' own (AddAuthorizationCore only
+		// adds what is missing), so they go, as the host has none.
+		Services.RemoveAll<IAuthorizationService>();
+		Services.RemoveAll<AuthenticationStateProvider>();
 		Services.AddServiceRegistries(new HostAssemblyRegistry(), configuration);
 		Services.UseServiceProviderFactory(new InjectingServiceProviderFactory());
 	}

@@ -22,7 +22,7 @@ namespace Torrivo.Web.UI.AutoPages.ListPage;
 /// data source must be cascaded from above.
 /// </summary>
 [Authorize]
-public class ListItems<TListModel> : ComponentBase where TListModel : IEntityListModel
+public partial class ListItems<TListModel> : ComponentBase, IDisposable where TListModel : IEntityListModel
 {
     [CascadingParameter]
     private ListPageConfig _listPageConfig { get; set; }

@@ -33,12 +33,20 @@ public class SeedListItemActionProvider : ActionProvider<ListItemModelActionCont
     }
 
     /// <summary>
-    /// The message box appears only after Seed has finished; if Seed throws, no completion message
-    /// is shown.
+    /// The message box appears only after Seed has finished; if Seed throws, the box shows the
+    /// server's error instead of the completion message.
     /// </summary>
     private async Task ApplySeed(ListItemModelActionContext<AvailableSeedModel> context)
     {
-        await _seedService.Seed(context.Model.Name);
+        try
+        {
+            await _seedService.Seed(context.Model.Name);
+        }
+        catch (Exception e)
+        {
+            await _messageBoxService.InfoMessageBox($"The seeder {context.Model.Name} failed", e.Message, "OK");
+            return;
+        }
 
         // The title is empty, so the dialog shows only the seeder name and the completion text.
         await _messageBoxService.InfoMessageBox($"", $"The seeder {context.Model.Name} has completed", "OK");

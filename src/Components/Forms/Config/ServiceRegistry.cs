@@ -20,6 +20,11 @@ public class ServiceRegistry : IServiceRegistry
 {
 	public void ConfigureContainer(IServiceCollection services, IConfiguration configuration)
 	{
+		// One global config, so what the FormComponentConfig setup actions write is what the
+		// metadata creator reads.
+		services.AddSingleton<FormComponentGlobalConfig>();
+		services.AddSingleton<DefaultPropertyComponentMetadataCreator>();
+
 		ConfigureEntitySelectComponents(services);
 
 		ConfigureEditorForComponents(services);
