@@ -1,6 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Bunit;
 using Microsoft.Extensions.Configuration;
@@ -36,4 +37,14 @@ public class TorrivoTestContext : BunitContext
 	}
 
 	public async Task SetupAsync() => await SetupActionRunner.RunAsync(Services);
+
+	/// <summary>
+	/// Runs the setup actions, then renders the app at the given address.
+	/// </summary>
+	public async Task<IRenderedComponent<TorrivoApp>> RenderAppAt(string uri)
+	{
+		await SetupAsync();
+		Services.GetRequiredService<NavigationManager>().NavigateTo(uri);
+		return Render<TorrivoApp>();
+	}
 }
