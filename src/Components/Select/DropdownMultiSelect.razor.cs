@@ -60,7 +60,7 @@ public class DropdownMultiSelect<TItem> : ComponentBase, ISelectComponent<TItem>
         foreach (var option in this.Options ?? new List<TItem>())
         {
             builder.OpenComponent<SelectOption<TItem>>(0);
-            builder.AddComponentParameter(1, "Value", option);
+            builder.AddComponentParameter(1, "Option", option);
             builder.CloseComponent();
         }
     }
