@@ -1,13 +1,15 @@
 using Torrivo.Web.Shared.Models.Documents;
+using Torrivo.Web.UI.Services.Documents;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 
 namespace Torrivo.Web.UI.Components.Documents;
 
 /// <summary>
-/// Shows a stored document: as an image when a thumbnail is asked for, otherwise as a link that
-/// opens it.
+/// Shows a stored document: as an image when a thumbnail is asked for, otherwise as a button that
+/// downloads it. The content comes through the download helper, since the API needs its client.
 /// </summary>
 [Authorize]
 public class DocumentPreview : ComponentBase
@@ -18,6 +20,13 @@ public class DocumentPreview : ComponentBase
 	[Parameter]
 	public bool? ShowThumbnail { get; set; }
 
+	[Inject]
+	private IDownloadHelper _downloadHelper { get; set; } = null!;
+
+	private ElementReference _image;
+
+	private string? _shownContentUrl;
+
 	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{
 		builder.OpenElement(0, "document-preview");
@@ -27,18 +36,31 @@ public class DocumentPreview : ComponentBase
 			if (ShowThumbnail == true)
 			{
 				builder.OpenElement(2, "img");
-				builder.AddAttribute(3, "src", DocumentSummary.ContentUrl);
+				builder.AddElementReferenceCapture(3, element => _image = element);
 				builder.CloseElement();
 			}
 			else
 			{
-				builder.OpenElement(4, "a");
-				builder.AddAttribute(5, "href", DocumentSummary.ContentUrl);
-				builder.AddAttribute(6, "target", "_blank");
-				builder.AddContent(7, "Open document");
+				builder.OpenElement(4, "button");
+				builder.AddAttribute(5, "class", "inline download");
+				builder.AddAttribute(6, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Download));
+				builder.AddContent(7, "Download");
 				builder.CloseElement();
 			}
 		}
 		builder.CloseElement();
 	}
+
+	protected override async Task OnAfterRenderAsync(bool firstRender)
+	{
+		if (ShowThumbnail == true && DocumentSummary != null && _shownContentUrl != DocumentSummary.ContentUrl)
+		{
+			_shownContentUrl = DocumentSummary.ContentUrl;
+			var document = await _downloadHelper.GetDocumentData(DocumentSummary);
+			await _downloadHelper.SetImageURlFromStream(document, _image, DocumentSummary.ContentUrl);
+		}
+	}
+
+	private async Task Download()
+		=> await _downloadHelper.TriggerDownload(await _downloadHelper.GetDocumentData(DocumentSummary!));
 }
