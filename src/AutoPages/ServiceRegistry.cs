@@ -1,5 +1,6 @@
 using System.Reflection;
 using Torrivo.DependencyInjection;
+using Torrivo.Mapping;
 using Torrivo.Web.UI.AutoPages.ActionProviders;
 using Torrivo.Web.UI.AutoPages.ActionProviders.Helpers;
 using Torrivo.Web.UI.AutoPages.ListPage;
@@ -22,11 +23,14 @@ public class ServiceRegistry : IServiceRegistry
         // Implementations are found by assembly scanning, not listed here.
         services.AddAllAsScoped(typeof(IAutoPageMenuItemProvider));
         services.AddAllAsScoped(typeof(IAutoPageNavigator<>));
+        services.AddScoped<AutoPageModalService>();
 
         services.AddScoped(typeof(IModelPageTitleProvider<>), typeof(ModelPageTitleProvider<>));
         services.AddScoped(typeof(IListItemTitleProvider<>), typeof(ListItemTitleProvider<>));
         services.AddScoped(typeof(IListItemPropertyProvider<>), typeof(ListItemPropertyProvider<>));
         services.AddScoped(typeof(IListItemOrderOptionsProvider<>), typeof(ListItemOrderOptionsProvider<>));
+        services.AddAllAsTransient(typeof(ListStateFilterInitializer<,>));
+        services.AddAllAsTransient(typeof(ListStateOrderInitializer<>));
 
         RegisterListPageComponents(services);
         RegisterDisplayPageComponents(services);
@@ -47,7 +51,9 @@ public class ServiceRegistry : IServiceRegistry
         services.AddAllAsTransient(typeof(AutoInsertActionHelper<,,>));
         services.AddAllAsTransient(typeof(AutoListActionHelper<,,>));
         services.AddAllAsTransient(typeof(AutoListItemActionHelper<,,>));
+        services.AddAllAsTransient(typeof(AutoListItemActionHelper<,,,>));
         services.AddAllAsTransient(typeof(AutoUpdateActionHelper<,,>));
+        services.AddSingleton<TorrivoMapper>();
     }
 
     private void RegisterListPageComponents(IServiceCollection services)

@@ -23,6 +23,7 @@ using Torrivo.Web.UI.Components.Forms.EditorFor.ThemePalette;
 using Torrivo.Web.UI.Components.Dialogs.MessageBox;
 using Torrivo.Web.Shared.Models.Snippets;
 using Torrivo.Web.Shared.Services;
+using Torrivo.Web.Shared.Services.QueryString;
 using Torrivo.Web.Shared.Mapping;
 using Torrivo.Web.UI.Components.Documents;
 using Torrivo.Web.UI.Security;
@@ -92,6 +93,7 @@ public class ServiceRegistry : IServiceRegistry
 
 		services.AddSingleton<ContrastColorService>();
 		services.AddScoped<NavigationManagerSerializer>();
+		services.AddScoped<QueryStringSerializer>();
 		services.AddScoped<NotificationsViewModel>();
 		services.AddScoped<TenantRouteContextProvider>();
 	}
