@@ -18,6 +18,9 @@ public class AutoEntityModelListPage<TListModel, TFilterModel> : BaseAutoPage
     [Parameter]
     public ListPageConfig? PageConfig { get; set; }
 
+    [Inject]
+    public required IServiceProvider Services { protected get; init; }
+
     protected ListPageConfig? _config;
 
     public override async Task SetParametersAsync(ParameterView parameters)
@@ -26,7 +29,8 @@ public class AutoEntityModelListPage<TListModel, TFilterModel> : BaseAutoPage
         // lifecycle runs.
         parameters.SetParameterProperties(this);
 
-        _config = PageConfig;
+        // Without a PageConfig parameter, the config registered for this page type is used.
+        _config = PageConfig ?? (ListPageConfig?)Services.GetService(typeof(ListPageConfig<>).MakeGenericType(GetType()));
 
         // Passes empty parameters because the properties are already set; passing the originals
         // again would reassign them.

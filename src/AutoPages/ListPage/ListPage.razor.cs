@@ -35,8 +35,19 @@ public class ListPage<TListModel, TFilterModel> : ComponentBase
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
+        // The config is cascaded for ListItems.
+        builder.OpenComponent<CascadingValue<ListPageConfig>>(27);
+        builder.AddComponentParameter(28, "Value", PageConfig);
+        builder.AddComponentParameter(29, "ChildContent", (RenderFragment)RenderListState);
+        builder.CloseComponent();
+    }
+
+    private void RenderListState(RenderTreeBuilder builder)
+    {
         builder.OpenComponent<CascadingListState<TListModel, TFilterModel>>(0);
-        builder.AddComponentParameter(1, "PageSize", PageConfig.PageSize);
+        // An unset page size (0) leaves the list state's default.
+        if (PageConfig.PageSize > 0)
+            builder.AddComponentParameter(1, "PageSize", PageConfig.PageSize);
         // The list state provides the data source. This content does not use the context argument
         // and reaches the source through cascading parameters.
         builder.AddAttribute(2, "ChildContent",
@@ -96,6 +107,9 @@ public class ListPage<TListModel, TFilterModel> : ComponentBase
             builder.OpenComponent<ListPaginator>(24);
             builder.AddComponentParameter(25, "PageSizeOptions", PageConfig.PageSizeOptions);
             builder.AddComponentParameter(26, "VisiblePageRange", PageConfig.VisiblePageRange);
+            builder.AddComponentParameter(30, "ShowPaginator", true);
+            builder.AddComponentParameter(31, "ShowResultsInfo", true);
+            builder.AddComponentParameter(32, "ShowPageSizeSelect", PageConfig.PageSizeOptions != null);
             builder.CloseComponent();
         }
         builder.CloseElement();

@@ -76,8 +76,8 @@ public class ListPaginator : ComponentBase
     protected override void OnParametersSet()
     {
         // Rebuilt on every parameter set from a fresh copy, so the caller's PageSizeOptions list
-        // is never changed. A null PageSizeOptions throws here.
-        _pageSizeOptions = new List<int>(PageSizeOptions);
+        // is never changed. A null PageSizeOptions gives the current size alone.
+        _pageSizeOptions = new List<int>(PageSizeOptions ?? []);
         // The current size must be one of the options or the dropdown would have no matching
         // entry. Example: options 10, 25, 50 with size 20 become 10, 20, 25, 50.
         if (!_pageSizeOptions.Contains(_pageSize))
@@ -167,8 +167,8 @@ public class ListPaginator : ComponentBase
             builder.OpenElement(23, "span");
             builder.AddAttribute(24, "torrivo-list-paginator");
             builder.AddContent(25, "Results: ");
-            builder.AddContent(26, PageableDataSource.RangeStart);
-            builder.AddContent(27, " -  ");
+            builder.AddContent(26, PageableDataSource.RangeStart + 1);
+            builder.AddContent(27, " - ");
             // RangeEnd can run past the total on the last page. Example: page 3 of size 10 with 23
             // items gives RangeEnd 30, shown as 23.
             builder.AddContent(28, Math.Min(PageableDataSource.RangeEnd, PageableDataSource.TotalItems));
