@@ -33,6 +33,8 @@ public class TorrivoTestContext : BunitContext
 		Services.RemoveAll<AuthenticationStateProvider>();
 		Services.AddServiceRegistries(new HostAssemblyRegistry(), configuration);
 		Services.UseServiceProviderFactory(new InjectingServiceProviderFactory());
+		// The WebAssembly host registers the component state the list and display states persist to.
+		AddBunitPersistentComponentState();
 	}
 
 	public async Task SetupAsync() => await SetupActionRunner.RunAsync(Services);

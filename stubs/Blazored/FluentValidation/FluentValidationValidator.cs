@@ -59,7 +59,7 @@ public class FluentValidationValidator : ComponentBase
 
 	/// <summary>
 	/// IValidator&lt;TModel&gt; from DI, else the first concrete AbstractValidator&lt;TModel&gt; in
-	/// the loaded assemblies, created through DI.
+	/// the loaded assemblies (the types of each that can be loaded), created through DI.
 	/// </summary>
 	private IValidator? FindValidator(Type modelType)
 	{
@@ -68,11 +68,23 @@ public class FluentValidationValidator : ComponentBase
 
 		var abstractValidator = typeof(AbstractValidator<>).MakeGenericType(modelType);
 		var validatorType = AppDomain.CurrentDomain.GetAssemblies()
-			.SelectMany(a => a.GetTypes())
+			.SelectMany(LoadableTypes)
 			.FirstOrDefault(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters && abstractValidator.IsAssignableFrom(t));
 		return validatorType == null
 			? null
 			: (IValidator)ActivatorUtilities.CreateInstance(ServiceProvider, validatorType);
+	}
+
+	private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+	{
+		try
+		{
+			return assembly.GetTypes();
+		}
+		catch (ReflectionTypeLoadException e)
+		{
+			return e.Types.OfType<Type>();
+		}
 	}
 
 	/// <summary>
