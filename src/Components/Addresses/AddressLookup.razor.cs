@@ -82,6 +82,8 @@ public class AddressLookup : EditorFor<AddressModel>
         builder.AddAttribute(13, "class", "entry manual " + (this.isExpanded ? "" : "hidden"));
         builder.AddAttribute(14, "torrivo-address-lookup");
         builder.OpenComponent<EditorFor<AddressModel>>(15);
+        // A lookup replaces the model, so the editor (bound to one model) is made anew for it.
+        builder.SetKey(this.Value);
         builder.AddComponentParameter(16, "Disabled", this.Disabled);
         builder.AddComponentParameter(17, "Value", this.Value);
         // Edits made in the manual panel are forwarded straight to this component's own

@@ -50,6 +50,8 @@ public class StateSelect : SelectForEntityModel<StateModel, KeywordsFilterModel>
                 options.AddComponentParameter(11, "ChildContent", (RenderFragment)this.RenderOptions);
                 options.CloseComponent();
             }));
+            // The base's SelectItem closes the popup through this.
+            content.AddComponentReferenceCapture(12, value => this._dropdown = (Dropdown)value);
             content.CloseComponent();
         }));
         builder.CloseComponent();

@@ -10,7 +10,7 @@ namespace Torrivo.Web.UI.Components.Forms.EntitySelect;
 [Authorize]
 public partial class SelectForEntityModel<TSummaryModel, TFilterModel> : SingleSelectDropdownComponentBase<TSummaryModel> where TSummaryModel : IEntitySummaryModel where TFilterModel : new()
 {
-    Dropdown _dropdown;
+    protected Dropdown _dropdown;
 
     [Parameter] public int PageSize { get; set; } = 25;
 
