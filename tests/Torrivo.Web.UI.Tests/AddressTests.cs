@@ -75,16 +75,20 @@ public class AddressTests
 		string[] Options(string field)
 		{
 			cut.Find($"form-field.{field} popup-trigger").Click();
-			return cut.FindAll($"form-field.{field} select-option").Select(o => o.TextContent).ToArray();
+			return cut.WaitForElements($"form-field.{field} select-option").Select(o => o.TextContent).ToArray();
 		}
-		void Choose(string field, string name) => cut.FindAll($"form-field.{field} select-option").Single(o => o.TextContent.Contains(name)).Click();
+		// A choice closes the popup after its closing delay, which may hold up the next click.
+		void Choose(string field, string name)
+		{
+			cut.FindAll($"form-field.{field} select-option").Single(o => o.TextContent.Contains(name)).Click();
+			cut.WaitForAssertion(() => Assert.Empty(cut.FindAll($"form-field.{field} popup-content")));
+		}
 
 		Assert.Contains("(NZ) New Zealand", Options("country"));
 		Choose("country", "New Zealand");
 		Assert.Equal(["-", "(AUK) Auckland", "(CAN) Canterbury"], Options("state"));
 		Choose("state", "Canterbury");
 		Assert.Equal("Canterbury", address.State?.Name);
-		cut.WaitForAssertion(() => Assert.Empty(cut.FindAll("form-field.state popup-content")));
 
 		Options("country");
 		Choose("country", "United States");

@@ -137,7 +137,9 @@ namespace Torrivo.Web.UI.Components.Canvas
                 _canvasInitializationReady = true;
             }
 
-            if (_canvasInitializationReady && !_canvasInitialized)
+            // The module is imported in OnInitializedAsync, which may still be running on the first
+            // render; the render that follows it sets the canvas up.
+            if (_canvasInitializationReady && !_canvasInitialized && canvasModuleReference != null)
                 await SetupCanvas();
 
             // Only a canvas with a background follows the window size; a fixed Width/Height canvas
