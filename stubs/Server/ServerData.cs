@@ -3,6 +3,7 @@
 using Microsoft.Extensions.Configuration;
 using Torrivo.Web.Shared.Models.Addresses;
 using Torrivo.Web.Shared.Models.Mailer;
+using Torrivo.Web.Shared.Models.Notifications;
 using Torrivo.Web.Shared.Models.Seeding;
 using Torrivo.Web.Shared.Models.Users;
 
@@ -21,6 +22,8 @@ public class ServerData
 	public List<UserRecord> Users { get; set; } = new();
 
 	public List<SeedRecord> Seeds { get; set; } = new();
+
+	public List<NotificationModel> Notifications { get; set; } = new();
 
 	/// <summary>
 	/// The data in the section; seeds without an Id get a new one.

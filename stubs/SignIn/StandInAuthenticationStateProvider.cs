@@ -5,6 +5,7 @@ using System.Security.Claims;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.Configuration;
 using Torrivo.Config;
+using Torrivo.Web.Shared.Models.Avatars;
 
 namespace Torrivo.SignIn;
 
@@ -22,6 +23,8 @@ public class StandInSignInSettings
 	public string LastName { get; set; } = "";
 
 	public string TenantName { get; set; } = "";
+
+	public AvatarModel? Avatar { get; set; }
 }
 
 public class StandInAuthenticationStateProvider(IConfiguration configuration) : AuthenticationStateProvider

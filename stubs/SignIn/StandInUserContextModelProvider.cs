@@ -14,7 +14,7 @@ public class StandInUserContextModelProvider(StandInAuthenticationStateProvider 
 		return Task.FromResult(signIn.SignedIn
 			? new UserContextModel
 			{
-				User = new UserModel { FirstName = user.FirstName, LastName = user.LastName, Email = user.Email },
+				User = new UserModel { FirstName = user.FirstName, LastName = user.LastName, Email = user.Email, Avatar = user.Avatar },
 				Tenant = new TenantModel { Name = user.TenantName },
 			}
 			: new UserContextModel());
