@@ -13,7 +13,7 @@ public class DisplayForImage : DisplayFor<ImageSummaryModel>
         __builder.AddAttribute(1, "type", "image");
         __builder.AddAttribute(2, "torrivo-display-for-image");
         __builder.OpenComponent<Torrivo.Web.UI.Components.Documents.DocumentPreview>(3);
-        __builder.AddComponentParameter(4, "DocumentSummary", Value.DocumentSummary);
+        __builder.AddComponentParameter(4, "DocumentSummary", Value?.DocumentSummary);
         __builder.AddComponentParameter(5, "ShowThumbnail", (bool?)true);
         __builder.CloseComponent();
         __builder.CloseElement();

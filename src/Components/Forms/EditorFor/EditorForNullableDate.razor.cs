@@ -27,11 +27,10 @@ public class EditorForNullableDate : EditorFor<DateTime?>
         get => Value;
         set
         {
-            // Clearing either input clears the whole value; this path assigns Value without
-            // raising HandleValueChanged.
+            // Clearing either input clears the whole value.
             if (value is null)
             {
-                Value = value;
+                HandleValueChanged(value);
                 return;
             }
 
@@ -54,7 +53,7 @@ public class EditorForNullableDate : EditorFor<DateTime?>
         {
             if (value is null)
             {
-                Value = value;
+                HandleValueChanged(value);
                 return;
             }
 
