@@ -15,5 +15,6 @@ public class ServiceRegistry : IServiceRegistry
 		services.AddSingleton<ILogoProvider, LogoProvider>();
 		services.AddSingleton<WidgetConfig>();
 		services.AddInMemoryEntity<Widget, Widget, KeywordsFilterModel, Widget, Widget, Widget, Widget>(configuration.GetSection("StandInServer:Widgets"));
+		services.AddInMemoryEntity<Supplier, Supplier, KeywordsFilterModel, Supplier, Supplier, Supplier, Supplier>(configuration.GetSection("StandInServer:Suppliers"));
 	}
 }

@@ -5,6 +5,8 @@ using Torrivo.Web.UI.AutoPages.Config;
 using Torrivo.Web.UI.AutoPages.DisplayPage;
 using Torrivo.Web.UI.AutoPages.EditPage;
 using Torrivo.Web.UI.AutoPages.ListPage;
+using Torrivo.Web.UI.Components.Forms.Config;
+using Torrivo.Web.UI.Components.Forms.EditorFor.ThemePalette;
 
 namespace Torrivo.Web.UI.Host.Widgets;
 
@@ -29,6 +31,17 @@ public class WidgetAutoPageConfig : AutoPageConfig
 	{
 		ForListPage<WidgetListPage>().ShowFilter().ShowOrderSelect().ShowCardViewToggle().PageSize(5).PageSizeOptions(5, 10);
 		ForDisplayPage<WidgetDisplayPage>();
+	}
+}
+
+/// <summary>
+/// The string properties whose editors are chosen per property rather than by type.
+/// </summary>
+public class WidgetFormConfig : FormComponentConfig
+{
+	public override void Initialize()
+	{
+		For<Widget>().Property(w => w.Colour).UseEditorFor<EditorForColor>().Property(w => w.Icon).UseEditorFor<EditorForIcon>();
 	}
 }
 

@@ -6,7 +6,9 @@ using Microsoft.AspNetCore.Components.Authorization;
 using Bunit;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Hosting;
+using System.Net;
 using Torrivo.DependencyInjection;
+using Torrivo.Networking.HttpClients;
 using Torrivo.Web.UI.Host;
 
 namespace Torrivo.Web.UI.Tests;
@@ -33,9 +35,23 @@ public class TorrivoTestContext : BunitContext
 		Services.RemoveAll<IAuthorizationService>();
 		Services.RemoveAll<AuthenticationStateProvider>();
 		Services.AddServiceRegistries(new HostAssemblyRegistry(), configuration);
+		// The host serves the library's static files at its base address; here they come from
+		// their copy in the output folder.
+		Services.AddSingleton(new UIHostHttpClient(new HttpClient(new StaticFiles()) { BaseAddress = new Uri("http://localhost/") }));
 		Services.UseServiceProviderFactory(new InjectingServiceProviderFactory());
 		// The WebAssembly host registers the component state the list and display states persist to.
 		AddBunitPersistentComponentState();
+	}
+
+	private sealed class StaticFiles : HttpMessageHandler
+	{
+		protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+		{
+			var file = Path.Combine(AppContext.BaseDirectory, "wwwroot", request.RequestUri!.AbsolutePath.TrimStart('/'));
+			return Task.FromResult(File.Exists(file)
+				? new HttpResponseMessage(HttpStatusCode.OK) { Content = new ByteArrayContent(File.ReadAllBytes(file)) }
+				: new HttpResponseMessage(HttpStatusCode.NotFound));
+		}
 	}
 
 	public async Task SetupAsync() => await SetupActionRunner.RunAsync(Services);
