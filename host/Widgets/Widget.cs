@@ -1,5 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using Torrivo.Web.Shared.Models;
+using Torrivo.Web.Shared.Models.Addresses;
 using Torrivo.Web.Shared.Models.Avatars;
 using Torrivo.Web.Shared.Models.Documents;
 using Torrivo.Web.Shared.Models.Filtering;
@@ -12,7 +13,7 @@ namespace Torrivo.Web.UI.Host.Widgets;
 /// <summary>
 /// The example entity: one model serves as its stored record and its list, display, edit and
 /// update models. Past Quantity, each property has a type that the form editors map to its own
-/// editor (Colour and Icon are configured in WidgetFormConfig).
+/// editor (Colour, Icon and Address are configured in WidgetFormConfig).
 /// </summary>
 public class Widget : IEntityListModel, IEntityDisplayModel, IEntityEditRetrieveModel, IEntityUpdateModel
 {
@@ -63,6 +64,8 @@ public class Widget : IEntityListModel, IEntityDisplayModel, IEntityEditRetrieve
 	public Supplier? Supplier { get; set; }
 
 	public List<Supplier> Stockists { get; set; } = new();
+
+	public AddressModel Address { get; set; } = new();
 }
 
 public enum WidgetSize

@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Components;
 using Torrivo.Web.Shared.Config;
 using Torrivo.Web.Shared.Models.Filtering;
 using Torrivo.Web.UI.AutoPages.Config;
+using Torrivo.Web.UI.Components.Addresses;
 using Torrivo.Web.UI.AutoPages.DisplayPage;
 using Torrivo.Web.UI.AutoPages.EditPage;
 using Torrivo.Web.UI.AutoPages.ListPage;
@@ -35,24 +36,19 @@ public class WidgetAutoPageConfig : AutoPageConfig
 }
 
 /// <summary>
-/// The string properties whose editors are chosen per property rather than by type.
+/// The properties whose editors are chosen per property rather than by type.
 /// </summary>
 public class WidgetFormConfig : FormComponentConfig
 {
 	public override void Initialize()
 	{
-		For<Widget>().Property(w => w.Colour).UseEditorFor<EditorForColor>().Property(w => w.Icon).UseEditorFor<EditorForIcon>();
+		For<Widget>().Property(w => w.Colour).UseEditorFor<EditorForColor>().Property(w => w.Icon).UseEditorFor<EditorForIcon>()
+			.Property(w => w.Address).UseEditorFor<AddressLookup>();
 	}
 }
 
 [Route("/widget/list")]
 public class WidgetListPage : AutoEntityModelListPage<Widget, KeywordsFilterModel>
-{
-	protected override string AutoPageIdentifier => "widget";
-}
-
-[Route("/widget/display/{Id:guid}")]
-public class WidgetDisplayPage : AutoEntityModelDisplayPage<Widget>
 {
 	protected override string AutoPageIdentifier => "widget";
 }

@@ -1,7 +1,7 @@
 using AngleSharp.Dom;
 using Bunit;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.Extensions.DependencyInjection;
 using Torrivo.Web.Shared.Models.Addresses;
 using Torrivo.Web.Shared.Models.Avatars;
 using Torrivo.Web.Shared.Models.Notifications;
@@ -82,20 +82,22 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public async Task Section_content_fills_the_layouts_header_until_it_goes_and_the_help_widget_opens_there()
+	public async Task The_widget_page_fills_the_header_section_until_it_is_left_and_shows_its_tags_and_canvas()
 	{
-		await using var ctx = await Started(signInDisabled: false);
-		var app = ctx.Render<TorrivoApp>();
-		Assert.NotEmpty(app.FindAll("header account-widget"));
+		await using var ctx = new TorrivoTestContext(signInDisabled: false);
+		var app = await ctx.RenderAppAt("/widget/display/6d1f6c2a-0006-4a00-9000-000000000001");
 
-		var page = ctx.Render<HeaderContent>(p => p.Add(x => x.Show, true));
-		app.WaitForAssertion(() => Assert.Empty(app.FindAll("header account-widget")));
+		app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("header notification-widget")));
+		Assert.NotEmpty(app.FindAll("header account-widget"));
 		app.Find("header help-widget popup-trigger").Click();
 		Assert.Equal(["Help", "Contact Support"], app.FindAll("header help-options a").Select(a => a.TextContent));
+		Assert.NotEmpty(app.FindAll("main torrivo-canvas-drawing-controls"));
+		app.Find("item-tag button.delete").Click();
+		Assert.Empty(app.FindAll("item-tag"));
 
-		page.Render(p => p.Add(x => x.Show, false));
-		app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("header account-widget")));
-		Assert.Empty(app.FindAll("header help-widget"));
+		ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/widget/list");
+		app.WaitForAssertion(() => Assert.Empty(app.FindAll("header help-widget")));
+		Assert.NotEmpty(app.FindAll("header account-widget"));
 	}
 
 	[Fact]
@@ -183,24 +185,5 @@ public class ComponentTests
 
 		Assert.Equal("ada", searched);
 		Assert.Empty(cut.FindAll("button"));
-	}
-
-	/// <summary>
-	/// A page's content for the layout's header section, there while Show is set.
-	/// </summary>
-	private class HeaderContent : ComponentBase
-	{
-		[Parameter]
-		public bool Show { get; set; }
-
-		protected override void BuildRenderTree(RenderTreeBuilder builder)
-		{
-			if (!Show)
-				return;
-			builder.OpenComponent<SectionContent>(0);
-			builder.AddComponentParameter(1, "Name", "header");
-			builder.AddComponentParameter(2, "ChildContent", (RenderFragment)(content => { content.OpenComponent<HelpWidget>(3); content.CloseComponent(); }));
-			builder.CloseComponent();
-		}
 	}
 }
