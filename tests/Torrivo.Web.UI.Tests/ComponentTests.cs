@@ -19,9 +19,9 @@ namespace Torrivo.Web.UI.Tests;
 /// </summary>
 public class ComponentTests
 {
-	private static async Task<TorrivoTestContext> Started(bool signInDisabled = true)
+	private static async Task<TorrivoTestContext> Started()
 	{
-		var ctx = new TorrivoTestContext(signInDisabled);
+		var ctx = new TorrivoTestContext();
 		await ctx.SetupAsync();
 		return ctx;
 	}
