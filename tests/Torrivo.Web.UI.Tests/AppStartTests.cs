@@ -19,6 +19,7 @@ public class AppStartTests
 		app.WaitForAssertion(() => Assert.Equal("logo.svg", app.Find("header img.logo").GetAttribute("src")));
 		Assert.Contains("Seeders", app.Find("main-menu-container").TextContent);
 		Assert.Empty(app.FindAll("account-widget"));
+		Assert.DoesNotContain("Nothing was found", app.Markup);
 	}
 
 	[Fact]

@@ -64,12 +64,16 @@ public class AutoPageTests
 	}
 
 	[Fact]
-	public async Task The_order_select_reorders_the_list()
+	public async Task The_order_select_reorders_the_list_and_only_comparable_columns_are_offered()
 	{
 		await using var ctx = new TorrivoTestContext();
 		var app = await Open(ctx, "/widget/list");
+		Assert.Equal(["name", "description", "quantity", "made", "inspected", "in-stock", "fragile", "size", "colour", "icon"],
+			app.FindAll("list-items-grid-header-property[orderable]").Select(h => h.GetAttribute("property")));
 
-		Choose(app, "list-order-select", "Quantity (Z-A)");
+		app.Find("list-order-select popup-trigger").Click();
+		Assert.DoesNotContain("Tag (A-Z)", app.FindAll("select-option").Select(o => o.TextContent));
+		app.FindAll("select-option").Single(o => o.TextContent == "Quantity (Z-A)").Click();
 
 		app.WaitForAssertion(() => Assert.Equal(["Dowel", "Eyelet", "Bracket", "Anchor", "Cog"], Names(app)));
 	}
@@ -180,7 +184,7 @@ public class AutoPageTests
 	}
 
 	[Fact]
-	public async Task With_UseModalDisplay_display_opens_in_a_modal_over_the_list()
+	public async Task With_UseModalDisplay_display_opens_in_a_modal_over_the_list_that_ends_when_its_page_navigates()
 	{
 		await using var ctx = new TorrivoTestContext();
 		var app = await Open(ctx, "/widget/list", configure: config => config.UseModalDisplay = true);
@@ -190,6 +194,10 @@ public class AutoPageTests
 		app.WaitForAssertion(() => Assert.Equal("Cog", app.Find(".blazored-modal torrivo-page.br-display h1").TextContent));
 		Assert.Equal("Widget", app.Find(".blazored-modal .modal-title").TextContent);
 		Assert.EndsWith("/widget/list", Uri(ctx));
+
+		// List moves the page on, which ends the modal.
+		app.Find(".blazored-modal button.list").Click();
+		app.WaitForAssertion(() => Assert.Empty(app.FindAll(".blazored-modal")));
 	}
 
 	[Fact]

@@ -82,16 +82,20 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public async Task The_widget_page_fills_the_header_section_until_it_is_left_and_shows_its_tags_and_canvas()
+	public async Task The_widget_page_fills_the_header_section_until_it_is_left_and_shows_its_tags_and_its_uploaded_drawing()
 	{
 		await using var ctx = new TorrivoTestContext(signInDisabled: false);
+		var canvas = ctx.JSInterop.SetupModule("./Torrivo/js/torrivo-canvas.js");
+		canvas.Setup<string>("getCanvasBase64", _ => true).SetResult(Convert.ToBase64String([1, 2, 3]));
 		var app = await ctx.RenderAppAt("/widget/display/6d1f6c2a-0006-4a00-9000-000000000001");
 
 		app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("header notification-widget")));
 		Assert.NotEmpty(app.FindAll("header account-widget"));
 		app.Find("header help-widget popup-trigger").Click();
 		Assert.Equal(["Help", "Contact Support"], app.FindAll("header help-options a").Select(a => a.TextContent));
-		Assert.NotEmpty(app.FindAll("main torrivo-canvas-drawing-controls"));
+		// The uploaded drawing comes back as the canvas image, which a new canvas draws.
+		app.Find("main button.upload").Click();
+		app.WaitForAssertion(() => Assert.Single(canvas.Invocations["drawImageToCanvas"]));
 		app.Find("item-tag button.delete").Click();
 		Assert.Empty(app.FindAll("item-tag"));
 

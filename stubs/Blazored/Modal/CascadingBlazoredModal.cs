@@ -1,8 +1,9 @@
 // Stand-in for Blazored.Modal's CascadingBlazoredModal: renders its child content and, after it,
-// one BlazoredModalInstance per open modal.
+// one BlazoredModalInstance per open modal, which end when the address changes.
 using Blazored.Modal.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Routing;
 
 namespace Blazored.Modal;
 
@@ -14,9 +15,18 @@ public class CascadingBlazoredModal : ComponentBase, IDisposable
 	[Inject]
 	private IModalService ModalService { get; set; } = default!;
 
+	[Inject]
+	private NavigationManager Navigation { get; set; } = default!;
+
 	private ModalService Service => (ModalService)ModalService;
 
-	protected override void OnInitialized() => Service.Changed += OnModalsChanged;
+	protected override void OnInitialized()
+	{
+		Service.Changed += OnModalsChanged;
+		Navigation.LocationChanged += OnLocationChanged;
+	}
+
+	private void OnLocationChanged(object? sender, LocationChangedEventArgs e) => Service.CloseAll();
 
 	private void OnModalsChanged() => InvokeAsync(StateHasChanged);
 
@@ -32,5 +42,9 @@ public class CascadingBlazoredModal : ComponentBase, IDisposable
 		}
 	}
 
-	public void Dispose() => Service.Changed -= OnModalsChanged;
+	public void Dispose()
+	{
+		Service.Changed -= OnModalsChanged;
+		Navigation.LocationChanged -= OnLocationChanged;
+	}
 }

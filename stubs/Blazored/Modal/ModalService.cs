@@ -50,6 +50,15 @@ internal class ModalService : IModalService
 		modal.Completion.TrySetResult(result);
 		Changed?.Invoke();
 	}
+
+	/// <summary>
+	/// Closes every open modal, as when the page shown in one navigates away.
+	/// </summary>
+	internal void CloseAll()
+	{
+		foreach (var modal in Modals.ToList())
+			Close(modal, new ModalResult());
+	}
 }
 
 internal class ModalReference : IModalReference

@@ -7,7 +7,8 @@ using Torrivo.Web.Shared.Services;
 namespace Torrivo.Web.UI.AutoPages.ListPage.Services;
 
 /// <summary>
-/// Offers each property shown in a list item as an ascending and a descending order.
+/// Offers each property shown in a list item whose type an order can compare as an ascending and a
+/// descending order.
 /// </summary>
 public class ListItemOrderOptionsProvider<TListModel> : IListItemOrderOptionsProvider<TListModel>
 {
@@ -17,6 +18,7 @@ public class ListItemOrderOptionsProvider<TListModel> : IListItemOrderOptionsPro
 	public virtual List<OrderInfoFieldModel> OrderFieldOptions()
 	{
 		return _listItemPropertyProvider.ListItemProperties()
+			.Where(property => IsOrderable(Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType))
 			.SelectMany(property => new[]
 			{
 				new OrderInfoFieldModel { FieldName = property.Name, Direction = ListSortDirection.Ascending, DisplayName = $"{property.GetDisplayString()} (A-Z)" },
@@ -24,4 +26,8 @@ public class ListItemOrderOptionsProvider<TListModel> : IListItemOrderOptionsPro
 			})
 			.ToList();
 	}
+
+	private static bool IsOrderable(Type type)
+		=> type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(Guid)
+			|| type == typeof(DateTime) || type == typeof(DateTimeOffset) || type == typeof(DateOnly);
 }

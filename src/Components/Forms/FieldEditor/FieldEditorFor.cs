@@ -65,11 +65,8 @@ public class FieldEditorFor<TField> : ComponentBase
             }
         }
 
-        if(_fieldIdentifier.HasValue && _cascadedEditContext != null)
-        {
-            // A new handler is added on every parameter update and none is ever removed.
-            _cascadedEditContext.OnValidationStateChanged += (o, e) => StateHasChanged();
-        }
+        // The editor and the validator rerender themselves when the validation state changes; a
+        // rerender from here would hand the editor the value of the last parameter update.
 
         // Configured metadata is cloned so that the per-field values written below stay out of the
         // shared configuration; without a configured type, EditorFor or ValidationFor of TField is
