@@ -30,7 +30,7 @@ public class WidgetAutoPageConfig : AutoPageConfig
 {
 	public override void Initialise()
 	{
-		ForListPage<WidgetListPage>().ShowFilter().ShowOrderSelect().ShowCardViewToggle().PageSize(5).PageSizeOptions(5, 10);
+		ForListPage<WidgetListPage>().ShowFilter().ShowOrderSelect().ShowCardViewToggle(true).PageSize(5).PageSizeOptions(5, 10);
 		ForDisplayPage<WidgetDisplayPage>();
 	}
 }

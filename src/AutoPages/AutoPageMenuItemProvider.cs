@@ -10,14 +10,14 @@ namespace Torrivo.Web.UI.AutoPages;
 /// </summary>
 public class AutoPageMenuItemProvider : IAutoPageMenuItemProvider
 {
-	[Torrivo.DependencyInjection.Inject]
-	public required IServiceProvider Services { protected get; init; }
+    [Torrivo.DependencyInjection.Inject]
+    public required IServiceProvider Services { protected get; init; }
 
-	public List<MenuItemModel> GetAutoPageMenuItems()
-	{
-		return AutoPageTypes.Pages(Services, typeof(AutoEntityModelListPage<,>))
-			.Where(p => p.Config.CanList)
-			.Select(p => new MenuItemModel { Name = p.Config.IdentifierUI, Href = p.Page.GetCustomAttribute<RouteAttribute>()!.Template })
-			.ToList();
-	}
+    public List<MenuItemModel> GetAutoPageMenuItems()
+    {
+        return AutoPageTypes.Pages(Services, typeof(AutoEntityModelListPage<,>))
+            .Where(p => p.Config.CanList)
+            .Select(p => new MenuItemModel { Name = p.Config.IdentifierUI, Href = p.Page.GetCustomAttribute<RouteAttribute>()!.Template })
+            .ToList();
+    }
 }

@@ -1,6 +1,5 @@
 using System.Reflection;
 using Torrivo.DependencyInjection;
-using Torrivo.Mapping;
 using Torrivo.Web.UI.AutoPages.ActionProviders;
 using Torrivo.Web.UI.AutoPages.ActionProviders.Helpers;
 using Torrivo.Web.UI.AutoPages.ListPage;
@@ -53,7 +52,6 @@ public class ServiceRegistry : IServiceRegistry
         services.AddAllAsTransient(typeof(AutoListItemActionHelper<,,>));
         services.AddAllAsTransient(typeof(AutoListItemActionHelper<,,,>));
         services.AddAllAsTransient(typeof(AutoUpdateActionHelper<,,>));
-        services.AddSingleton<TorrivoMapper>();
     }
 
     private void RegisterListPageComponents(IServiceCollection services)

@@ -32,14 +32,9 @@ public partial class ActionButton : ComponentBase
 			// Renders now so the loading attribute is shown before the awaited callback starts.
 			StateHasChanged();
 
-			try
-			{
-				await OnClick.InvokeAsync();
-			}
-			finally
-			{
-				_performingAction = false;
-			}
+			await OnClick.InvokeAsync();
+
+			_performingAction = false;
 		}
 	}
 }

@@ -23,8 +23,6 @@ using Torrivo.Web.UI.Components.Forms.EditorFor.ThemePalette;
 using Torrivo.Web.UI.Components.Dialogs.MessageBox;
 using Torrivo.Web.Shared.Models.Snippets;
 using Torrivo.Web.Shared.Services;
-using Torrivo.Web.Shared.Services.QueryString;
-using Torrivo.Web.Shared.Mapping;
 using Torrivo.Web.UI.Components.Documents;
 using Torrivo.Web.UI.Security;
 using Torrivo.Web.UI.Services.Navigation;
@@ -83,7 +81,6 @@ public class ServiceRegistry : IServiceRegistry
 		services.AddScoped<MessageBoxService>();
 
 		services.AddTransient<IDownloadHelper, DownloadHelper>();
-		services.AddTransient<HttpResponseMessageToDocumentDataMapper>();
 		services.AddTransient<ByteUploadClient>();
 
 		// Each component that injects a data source gets its own.
@@ -93,7 +90,6 @@ public class ServiceRegistry : IServiceRegistry
 
 		services.AddSingleton<ContrastColorService>();
 		services.AddScoped<NavigationManagerSerializer>();
-		services.AddScoped<QueryStringSerializer>();
 		services.AddScoped<NotificationsViewModel>();
 		services.AddScoped<TenantRouteContextProvider>();
 	}

@@ -5,5 +5,5 @@ namespace Torrivo.Web.UI.Utilities;
 /// </summary>
 public static class ImageFileExtensions
 {
-	public static readonly List<string> CommonTypes = [".png", ".jpg", ".jpeg", ".gif", ".bmp", ".webp", ".svg"];
+    public static readonly List<string> CommonTypes = [".png", ".jpg", ".jpeg", ".gif", ".bmp", ".webp", ".svg"];
 }

@@ -16,8 +16,6 @@ public abstract class BaseAssemblyRegistry : IAssemblyRegistry
 {
 	private List<Assembly>? _assemblies;
 
-	public Assembly? HostAssembly { get; private set; }
-
 	public IEnumerable<Assembly> AllAssemblies
 	{
 		get
@@ -54,7 +52,6 @@ public abstract class BaseAssemblyRegistry : IAssemblyRegistry
 
 	protected void SetHostAssembly(Assembly assembly)
 	{
-		HostAssembly = assembly;
 		AddUnique(assembly);
 	}
 }
@@ -65,11 +62,6 @@ public abstract class BaseAssemblyRegistry : IAssemblyRegistry
 public static class AssemblyProvider
 {
 	private static readonly List<Assembly> _probedAssemblies = new();
-
-	public static IReadOnlyList<Assembly> ProbedAssemblies
-	{
-		get { lock (_probedAssemblies) { return _probedAssemblies.ToList(); } }
-	}
 
 	public static void OnTorrivoProbedAssemblyLoaded(Assembly assembly)
 	{

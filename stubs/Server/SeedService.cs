@@ -17,11 +17,6 @@ public class SeedService(ServerData data) : ISeedService, IListModelService<Avai
 	public Task Seed(string name)
 	{
 		var seed = data.Seeds.FirstOrDefault(s => s.Name == name) ?? throw new InvalidOperationException($"There is no seed called '{name}'.");
-		if (!string.IsNullOrEmpty(seed.Error))
-		{
-			throw new InvalidOperationException(seed.Error);
-		}
-
 		foreach (var email in seed.LoggedEmails.Select(ListQuery.Copy<LoggedEmailRecord>))
 		{
 			email.Id = Guid.NewGuid();

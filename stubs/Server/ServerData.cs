@@ -58,12 +58,10 @@ public class UserRecord : UserModel
 }
 
 /// <summary>
-/// A seed and the items it adds; with an Error it fails with that message instead.
+/// A seed and the items it adds.
 /// </summary>
 public class SeedRecord : AvailableSeedModel
 {
-	public string? Error { get; set; }
-
 	public List<LoggedEmailRecord> LoggedEmails { get; set; } = new();
 
 	public List<ApplicationRoleSummaryModel> Roles { get; set; } = new();

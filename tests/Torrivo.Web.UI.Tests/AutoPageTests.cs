@@ -45,7 +45,7 @@ public class AutoPageTests
 		ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/widget/list");
 
 		app.WaitForAssertion(() => Assert.Equal(["Anchor", "Bracket", "Cog", "Dowel", "Eyelet"], Names(app)));
-		Assert.Equal("Results: 1 - 5 of 6", app.Find("list-paginator .results-info").TextContent);
+		Assert.Equal("Results: 1 -  5 of 6", app.Find("list-paginator .results-info").TextContent);
 		Assert.Single(app.FindAll("button.create-new"));
 		Assert.Equal(["display", "update", "delete"], app.FindAll("list-item")[0].QuerySelectorAll("auto-action").Select(a => a.ClassName!.Split(' ')[^1]));
 	}
@@ -86,7 +86,7 @@ public class AutoPageTests
 
 		app.FindAll("paginator button.page").Single(b => b.TextContent == "2").Click();
 		app.WaitForAssertion(() => Assert.Equal(["Flange"], Names(app)));
-		Assert.Equal("Results: 6 - 6 of 6", app.Find("list-paginator .results-info").TextContent);
+		Assert.Equal("Results: 6 -  6 of 6", app.Find("list-paginator .results-info").TextContent);
 
 		Choose(app, "list-paginator .page-size", "10");
 		app.WaitForAssertion(() => Assert.Equal(6, Names(app).Length));
@@ -118,7 +118,7 @@ public class AutoPageTests
 		app.Find("form-field.quantity input").Change("9");
 		app.Find("button.add-item").Click();
 
-		app.WaitForAssertion(() => Assert.Equal("Results: 1 - 5 of 7", app.Find("list-paginator .results-info").TextContent));
+		app.WaitForAssertion(() => Assert.Equal("Results: 1 -  5 of 7", app.Find("list-paginator .results-info").TextContent));
 		Assert.EndsWith("/widget/list", Uri(ctx));
 		app.FindAll("paginator button.page").Single(b => b.TextContent == "2").Click();
 		app.WaitForAssertion(() => Assert.Equal(["Flange", "Gadget"], Names(app)));
@@ -135,7 +135,7 @@ public class AutoPageTests
 		app.WaitForAssertion(() => Assert.Contains("The Name field is required.", app.Find("torrivo-page.br-insert").TextContent));
 		Assert.EndsWith("/widget/insert", Uri(ctx));
 		ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/widget/list");
-		app.WaitForAssertion(() => Assert.Equal("Results: 1 - 5 of 6", app.Find("list-paginator .results-info").TextContent));
+		app.WaitForAssertion(() => Assert.Equal("Results: 1 -  5 of 6", app.Find("list-paginator .results-info").TextContent));
 	}
 
 	[Fact]

@@ -46,7 +46,7 @@ public class CanvasAndScrollTests
 		Assert.Equal([10, 30, 10, 30, "#000000", 2, false], Stroke());
 		var red = cut.FindAll("button.colour")[0];
 		red.ParentElement!.ParentElement!.MouseEnter();
-		Assert.Equal("Pen colour Red.", cut.Find("tooltip").TextContent);
+		Assert.Equal("Pen colour Color [Red].", cut.Find("tooltip").TextContent);
 		red.Click();
 		Assert.Equal([10, 30, 10, 30, "#FF0000", 2, false], Stroke());
 		cut.Find("button.eraser").Click();

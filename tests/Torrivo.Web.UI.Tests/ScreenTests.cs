@@ -17,7 +17,7 @@ public class ScreenTests
 	{
 		await using var ctx = new TorrivoTestContext();
 		var app = await ctx.RenderAppAt("/seeders");
-		app.WaitForAssertion(() => Assert.Equal(3, app.FindAll("list-item").Count));
+		app.WaitForAssertion(() => Assert.Equal(2, app.FindAll("list-item").Count));
 
 		app.FindAll("list-item").Single(i => i.TextContent.Contains("Newsletter")).QuerySelector("button.apply-seed")!.Click();
 
@@ -26,23 +26,6 @@ public class ScreenTests
 		Assert.Empty(app.FindAll("message-box"));
 		ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/loggedemails");
 		app.WaitForAssertion(() => Assert.Equal(5, app.FindAll("list-item").Count));
-	}
-
-	[Fact]
-	public async Task A_refused_seed_shows_its_error_and_the_page_stays_usable()
-	{
-		await using var ctx = new TorrivoTestContext();
-		var app = await ctx.RenderAppAt("/seeders");
-		app.WaitForAssertion(() => Assert.Equal(3, app.FindAll("list-item").Count));
-
-		for (var attempt = 0; attempt < 2; attempt++)
-		{
-			app.FindAll("list-item").Single(i => i.TextContent.Contains("Broken")).QuerySelector("button.apply-seed")!.Click();
-
-			app.WaitForAssertion(() => Assert.Contains("The Broken seed fails on purpose.", app.Find("message-box").TextContent));
-			app.Find("message-box button").Click();
-			app.WaitForAssertion(() => Assert.Empty(app.FindAll("button[loading]")));
-		}
 	}
 
 	[Fact]

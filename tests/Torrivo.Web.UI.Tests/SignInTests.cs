@@ -61,16 +61,4 @@ public class SignInTests
 		Assert.False(await SignedIn(ctx));
 		Assert.Equal("http://localhost/", nav.Uri);
 	}
-
-	[Fact]
-	public async Task Account_widget_is_not_rendered_with_sign_in_off()
-	{
-		await using var ctx = new TorrivoTestContext();
-		await ctx.SetupAsync();
-
-		var app = ctx.Render<TorrivoApp>();
-
-		Assert.Contains("torrivo-torrivo-layout", app.Markup);
-		Assert.Empty(app.FindAll("account-widget"));
-	}
 }

@@ -58,7 +58,10 @@ public class ListPageFluentConfig<TPage>
 		_config.HideStringFilters = hide;
 		return this;
 	}
-	public ListPageFluentConfig<TPage> ShowCardViewToggle(bool show = true)
+	/// <summary>
+	/// Unlike the other toggles, this one defaults to false when called with no argument.
+	/// </summary>
+	public ListPageFluentConfig<TPage> ShowCardViewToggle(bool show = false)
 	{
 		_config.ShowCardViewToggle = show;
 		return this;

@@ -35,15 +35,6 @@ public class ListPage<TListModel, TFilterModel> : ComponentBase
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        // The config is cascaded for ListItems.
-        builder.OpenComponent<CascadingValue<ListPageConfig>>(27);
-        builder.AddComponentParameter(28, "Value", PageConfig);
-        builder.AddComponentParameter(29, "ChildContent", (RenderFragment)RenderListState);
-        builder.CloseComponent();
-    }
-
-    private void RenderListState(RenderTreeBuilder builder)
-    {
         builder.OpenComponent<CascadingListState<TListModel, TFilterModel>>(0);
         // An unset page size (0) leaves the list state's default.
         if (PageConfig.PageSize > 0)

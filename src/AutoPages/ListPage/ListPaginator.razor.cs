@@ -168,7 +168,7 @@ public class ListPaginator : ComponentBase
             builder.AddAttribute(24, "torrivo-list-paginator");
             builder.AddContent(25, "Results: ");
             builder.AddContent(26, PageableDataSource.RangeStart + 1);
-            builder.AddContent(27, " - ");
+            builder.AddContent(27, " -  ");
             // RangeEnd can run past the total on the last page. Example: page 3 of size 10 with 23
             // items gives RangeEnd 30, shown as 23.
             builder.AddContent(28, Math.Min(PageableDataSource.RangeEnd, PageableDataSource.TotalItems));

@@ -33,20 +33,12 @@ public class SeedListItemActionProvider : ActionProvider<ListItemModelActionCont
     }
 
     /// <summary>
-    /// The message box appears only after Seed has finished; if Seed throws, the box shows the
-    /// server's error instead of the completion message.
+    /// The message box appears only after Seed has finished; if Seed throws, no completion message
+    /// is shown.
     /// </summary>
     private async Task ApplySeed(ListItemModelActionContext<AvailableSeedModel> context)
     {
-        try
-        {
-            await _seedService.Seed(context.Model.Name);
-        }
-        catch (Exception e)
-        {
-            await _messageBoxService.InfoMessageBox($"The seeder {context.Model.Name} failed", e.Message, "OK");
-            return;
-        }
+        await _seedService.Seed(context.Model.Name);
 
         // The title is empty, so the dialog shows only the seeder name and the completion text.
         await _messageBoxService.InfoMessageBox($"", $"The seeder {context.Model.Name} has completed", "OK");

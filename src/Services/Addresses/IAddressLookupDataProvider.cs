@@ -8,7 +8,6 @@ namespace Torrivo.Web.UI.Services.Addresses
     public interface IAddressLookupDataProvider
     {
         /// <summary>
-        /// Find any matching addresses
         /// Finds candidate addresses for search text; each carries an identifier used with Get for full
         /// details.
         /// </summary>

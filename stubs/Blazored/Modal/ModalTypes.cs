@@ -22,6 +22,4 @@ public class ModalOptions
 public class ModalResult
 {
 	public bool Cancelled { get; init; }
-
-	public object? Data { get; init; }
 }
