@@ -21,8 +21,6 @@ public class FieldEditorFor<TField> : ComponentBase
     [Inject]
     public PropertyComponentMetadataProvider PropertyComponentMetadataProvider { get; set; }
 
-    [CascadingParameter]
-    private EditContext _cascadedEditContext { get; set; }
     [Parameter]
     public bool Disabled { get; set; }
 
