@@ -85,6 +85,8 @@ function register(Quill) {
     class Attachment extends Quill.import("formats/link") {
         static blotName = "attachment";
         static className = "ql-attachment";
+        // A document's address may also be a data: address, which plain links refuse.
+        static PROTOCOL_WHITELIST = [...super.PROTOCOL_WHITELIST, "data"];
     }
 
     // Asks for a file, uploads it, adds the document to the attachments and links it at the cursor.
