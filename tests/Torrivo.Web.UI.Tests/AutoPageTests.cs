@@ -1,6 +1,8 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
+using Torrivo.Web.UI.AutoPages.ActionProviders;
+using Torrivo.Web.UI.AutoPages.Actions;
 using Torrivo.Web.UI.AutoPages.Config;
 using Torrivo.Web.UI.Host.Widgets;
 using Xunit;
@@ -115,7 +117,10 @@ public class AutoPageTests
 
 		app.Find("button.create-new").Click();
 		app.WaitForElement("torrivo-page.br-insert form-field.name input").Change("Gadget");
+		var actions = app.FindComponents<AutoAction<InsertModelActionContext<Widget>>>().Select(a => a.Instance).ToList();
 		app.Find("form-field.quantity input").Change("9");
+		// A field change keeps the buttons, so a click that ends an edit reaches the one it began on.
+		Assert.Equal(actions, app.FindComponents<AutoAction<InsertModelActionContext<Widget>>>().Select(a => a.Instance));
 		app.Find("button.add-item").Click();
 
 		app.WaitForAssertion(() => Assert.Equal("Results: 1 -  5 of 7", app.Find("list-paginator .results-info").TextContent));

@@ -36,6 +36,8 @@ public class AutoPageActionProvider<TActionContext> : ActionProvider<TActionCont
 	/// </summary>
 	private static Lazy<Type?>? _helperType;
 
+	private object? _helper;
+
 	[Inject]
 	public required IServiceProvider Services { protected get; init; }
 
@@ -46,7 +48,8 @@ public class AutoPageActionProvider<TActionContext> : ActionProvider<TActionCont
 		{
 			return base.GetActions(context);
 		}
-		var helper = Services.GetRequiredService(helperType);
+		// The helper is kept, so its cached actions (the keys of the buttons) last across refreshes.
+		var helper = _helper ??= Services.GetRequiredService(helperType);
 		return Task.FromResult((List<UIAction<TActionContext>>)helperType.GetMethod(nameof(BaseAutoActionHelper<,>.GetActions))!.Invoke(helper, null)!);
 	}
 
