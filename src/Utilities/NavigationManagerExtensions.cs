@@ -35,7 +35,7 @@ public static class NavigationManagerExtensions
     {
         var queryParameters = new Dictionary<string, object?>
         {
-            [name] = value
+            [name] = value?.ToString()
         };
 
 

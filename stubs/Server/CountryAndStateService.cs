@@ -13,11 +13,11 @@ public class CountryAndStateService(ServerData data) : ICountryAndStateService
 	}
 
 	/// <summary>
-	/// An empty list, never null, when there is nothing to offer: every caller uses the list as it is.
+	/// Null when there is nothing to offer, as the contract says.
 	/// </summary>
 	public Task<List<StateModel>?> States(Guid? countryId, string? keywords)
 	{
-		var states = data.Countries.FirstOrDefault(c => c.Id == countryId)?.States ?? new();
-		return Task.FromResult<List<StateModel>?>(states.Where(s => ListQuery.Matches(s, keywords)).ToList());
+		var states = (data.Countries.FirstOrDefault(c => c.Id == countryId)?.States ?? new()).Where(s => ListQuery.Matches(s, keywords)).ToList();
+		return Task.FromResult(states.Count == 0 ? null : states);
 	}
 }

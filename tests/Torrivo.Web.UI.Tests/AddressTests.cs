@@ -56,13 +56,16 @@ public class AddressTests
 	[Fact]
 	public async Task A_lookup_maps_missing_parts_and_an_unknown_country_without_guessing()
 	{
-		await using var ctx = await Context(("p9", "Route 66, Nowhere", [Part("route", "Route 66"), Part("administrative_area_level_1", "Far Away", "FA"), Part("country", "Atlantis")]));
+		await using var ctx = await Context(("p9", "Route 66, Nowhere", [Part("route", "Route 66"), Part("administrative_area_level_1", "Far Away", "FA"), Part("country", "Atlantis")]),
+			("p8", "1 Outback Rd", [Part("administrative_area_level_1", "Far Away", "FA"), Part("country", "Australia", "AU")]));
 		var mapper = ctx.Services.GetRequiredService<AddressLookupMapper>();
 
 		var address = await mapper.AddressLookupToAddressModel(new AddressLookupModel { ExternalIdentifier = "p9" });
+		var unknownState = await mapper.AddressLookupToAddressModel(new AddressLookupModel { ExternalIdentifier = "p8" });
 		var shown = await mapper.AddressModelToAddressLookup(new AddressModel { Address1 = "1 Main St", Suburb = "Springfield" });
 
 		Assert.Equal(("Route 66", null, null, "FA"), (address.Address1, address.Country, address.State, address.StateName));
+		Assert.Equal(("Australia", null, "FA"), (unknownState.Country?.Name, unknownState.State, unknownState.StateName));
 		Assert.Equal("1 Main St Springfield", shown.Name);
 	}
 
@@ -84,6 +87,10 @@ public class AddressTests
 			cut.WaitForAssertion(() => Assert.Empty(cut.FindAll($"form-field.{field} popup-content")));
 		}
 
+		// With no country the server has no states to offer.
+		Assert.Equal(["-"], Options("state"));
+		cut.Find("form-field.state popup-trigger").Click();
+		cut.WaitForAssertion(() => Assert.Empty(cut.FindAll("form-field.state popup-content")));
 		Assert.Contains("(NZ) New Zealand", Options("country"));
 		Choose("country", "New Zealand");
 		Assert.Equal(["-", "(AUK) Auckland", "(CAN) Canterbury"], Options("state"));

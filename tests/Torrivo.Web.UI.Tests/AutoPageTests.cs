@@ -4,7 +4,9 @@ using Microsoft.Extensions.DependencyInjection;
 using Torrivo.Web.UI.AutoPages.ActionProviders;
 using Torrivo.Web.UI.AutoPages.Actions;
 using Torrivo.Web.UI.AutoPages.Config;
+using Torrivo.Web.UI.AutoPages.ListPage;
 using Torrivo.Web.UI.Host.Widgets;
+using Torrivo.Web.UI.Utilities;
 using Xunit;
 
 namespace Torrivo.Web.UI.Tests;
@@ -96,6 +98,17 @@ public class AutoPageTests
 	}
 
 	[Fact]
+	public async Task A_page_address_takes_a_query_value_of_any_type_as_its_text()
+	{
+		await using var ctx = new TorrivoTestContext();
+		var navigation = ctx.Services.GetRequiredService<NavigationManager>();
+
+		navigation.UpdateQueryParameter("view", ListItemMode.Card);
+
+		Assert.EndsWith("?view=Card", navigation.Uri);
+	}
+
+	[Fact]
 	public async Task The_view_toggle_switches_between_grid_rows_and_titled_cards()
 	{
 		await using var ctx = new TorrivoTestContext();
@@ -165,7 +178,13 @@ public class AutoPageTests
 		var app = await Open(ctx, $"/widget/display/{Cog}", "button.edit");
 
 		app.Find("button.edit").Click();
-		app.WaitForElement("torrivo-page.br-update form-field.quantity input").Change("70");
+		app.WaitForElement("torrivo-page.br-update form-field.quantity input");
+		// The reused page loads the record that a new address names.
+		ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/widget/update/6d1f6c2a-0006-4a00-9000-000000000004");
+		app.WaitForAssertion(() => Assert.Equal("Dowel", app.Find("torrivo-page.br-update form-field.name input").GetAttribute("value")));
+		ctx.Services.GetRequiredService<NavigationManager>().NavigateTo($"/widget/update/{Cog}");
+		app.WaitForAssertion(() => Assert.Equal("Cog", app.Find("torrivo-page.br-update form-field.name input").GetAttribute("value")));
+		app.Find("torrivo-page.br-update form-field.quantity input").Change("70");
 		app.Find("button.update-item").Click();
 
 		app.WaitForAssertion(() => Assert.Equal("70", app.FindAll("list-item")[2].QuerySelector("list-item-property[property=quantity]")!.TextContent));

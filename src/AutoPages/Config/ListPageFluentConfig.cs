@@ -58,10 +58,7 @@ public class ListPageFluentConfig<TPage>
 		_config.HideStringFilters = hide;
 		return this;
 	}
-	/// <summary>
-	/// Unlike the other toggles, this one defaults to false when called with no argument.
-	/// </summary>
-	public ListPageFluentConfig<TPage> ShowCardViewToggle(bool show = false)
+	public ListPageFluentConfig<TPage> ShowCardViewToggle(bool show = true)
 	{
 		_config.ShowCardViewToggle = show;
 		return this;

@@ -60,8 +60,14 @@ public partial class ListItemsGridHeaderProperty<TListModel>
 		if (isOrderableColumn && !isLoading)
 		{
 			isLoading = true;
-			await ToggleOrderColumn();
-			isLoading = false;
+			try
+			{
+				await ToggleOrderColumn();
+			}
+			finally
+			{
+				isLoading = false;
+			}
 		}
 	}
 	

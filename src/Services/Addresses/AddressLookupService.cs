@@ -40,8 +40,8 @@ namespace Torrivo.Web.UI.Services.Addresses
                 PageInfo = new PageInfoModel
                 {
                     RangeStart = 0,
-                    RangeEnd = 1,
-                    TotalItemCount = 2
+                    RangeEnd = results.Count,
+                    TotalItemCount = results.Count
                 },
                 Items = results.Select(n => MapToLookup(n)).ToList()
             };

@@ -22,7 +22,7 @@ namespace Torrivo.Web.UI.Services.Addresses
 
         public async Task<StateModel?> GetState(Guid countryId, string name)
         {
-            return (await _countryAndStateService.States(countryId, name)).FirstOrDefault();
+            return (await _countryAndStateService.States(countryId, name))?.FirstOrDefault();
         }
     }
 }

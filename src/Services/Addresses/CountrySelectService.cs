@@ -27,8 +27,8 @@ namespace Torrivo.Web.UI.Services.Addresses
                 PageInfo = new PageInfoModel
                 {
                     RangeStart = 0,
-                    RangeEnd = 1,
-                    TotalItemCount = 2
+                    RangeEnd = countries.Count,
+                    TotalItemCount = countries.Count
                 }
             };
         }

@@ -34,7 +34,7 @@ namespace Torrivo.Web.UI.Services.Addresses
             // gives counts of zero.
             return new ListResultModel<StateModel>
             {
-                Items = list,
+                Items = list ?? [],
                 PageInfo = new PageInfoModel
                 {
                     RangeStart = 0,

@@ -88,8 +88,11 @@ public class AutoUpdateActionHelper<TWebEntityConfig, TEditModel, TUpdateModel>
             ?? throw new Exception("Update action requires a Model to be in context.")).Id);
         
         // After a delete the user leaves the page, which would otherwise show an item that no
-        // longer exists.
-        NavigateAfterAction();
+        // longer exists; a single instance has no list to go to, so it goes to the home page.
+        if (WebEntityConfig.IsSingleInstance)
+            NavigationManager?.NavigateTo("/", false, false);
+        else
+            NavigateAfterAction();
         
         if (MenuProvider != null)
             await MenuProvider.RefreshMenuModel();
