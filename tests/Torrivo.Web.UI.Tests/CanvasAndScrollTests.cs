@@ -84,6 +84,21 @@ public class CanvasAndScrollTests
 	}
 
 	[Fact]
+	public async Task Canvas_puts_its_saved_image_on_the_page_before_drawing_it()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		// Drawing waits for the image to load, as in a browser.
+		var draw = ctx.JSInterop.SetupModule(CanvasModule).SetupVoid("drawImageToCanvas", _ => true);
+		const string saved = "data:image/png;base64,AAAA";
+
+		var cut = ctx.Render<TorrivoCanvas>(p => p.Add(x => x.Width, 100).Add(x => x.Height, 50).Add(x => x.CanvasImage, new DocumentSummaryModel { ContentUrl = saved }));
+
+		cut.WaitForAssertion(() => Assert.Single(draw.Invocations));
+		Assert.Equal(saved, cut.Find("img").GetAttribute("src"));
+	}
+
+	[Fact]
 	public async Task Scroll_loader_reports_entering_the_viewport_unless_disabled_and_lets_go_of_the_module()
 	{
 		await using var ctx = new TorrivoTestContext();

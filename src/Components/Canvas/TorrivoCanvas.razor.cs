@@ -135,6 +135,10 @@ namespace Torrivo.Web.UI.Components.Canvas
                 await SetBackgroundImgSrc();
                 await SetCanvasImgSrc();
                 _canvasInitializationReady = true;
+                // The sources reach the img elements only in the next render, which then sets the
+                // canvas up.
+                StateHasChanged();
+                return;
             }
 
             // The module is imported in OnInitializedAsync, which may still be running on the first
