@@ -28,7 +28,8 @@ public class CanvasAndScrollTests
 		await using var ctx = new TorrivoTestContext();
 		await ctx.SetupAsync();
 		var js = ctx.JSInterop.SetupModule(CanvasModule);
-		js.Setup<RectangleF>("getCanvasBoundingRect", _ => true).SetResult(new RectangleF(10, 20, 300, 200));
+		var bounds = js.Setup<RectangleF>("getCanvasBoundingRect", _ => true);
+		bounds.SetResult(new RectangleF(10, 20, 300, 200));
 		js.Setup<string>("getCanvasBase64", _ => true).SetResult(Convert.ToBase64String([1, 2, 3]));
 		DocumentSummaryModel? uploaded = null;
 		var changes = 0;
@@ -53,6 +54,9 @@ public class CanvasAndScrollTests
 		Assert.Equal([10, 30, 10, 30, "#FF0000", 4, true], Stroke());
 		cut.FindAll("button.colour")[2].Click();
 		Assert.Equal([10, 30, 10, 30, "#0000FF", 2, false], Stroke());
+		// The page scrolls down 100 px, which renders nothing.
+		bounds.SetResult(new RectangleF(10, -80, 300, 200));
+		Assert.Equal([10, 30, 110, 130, "#0000FF", 2, false], Stroke());
 		var drawn = changes;
 		cut.Find("button.clear").Click();
 		js.VerifyInvoke("clearCanvas");

@@ -296,10 +296,12 @@ namespace Torrivo.Web.UI.Components.Canvas
             await DrawPenUp();
         }
 
-        private void OnMouseDown(MouseEventArgs args)
+        private async Task OnMouseDown(MouseEventArgs args)
         {
             if (_touchEventInProgress) return;
 
+            // As on touch start, since scrolling moves the canvas without any render.
+            canvasRectangle = await canvasModuleReference.InvokeAsync<RectangleF>("getCanvasBoundingRect", _canvasReference);
             DrawPenDown(args.ClientX, args.ClientY);
         }
 
