@@ -88,6 +88,18 @@ public class CanvasAndScrollTests
 	}
 
 	[Fact]
+	public async Task Canvas_left_before_its_module_has_loaded_goes_quietly()
+	{
+		await using var ctx = new TorrivoTestContext();
+		ctx.Services.AddSingleton<IJSRuntime>(new SlowImport(ctx.JSInterop.JSRuntime, new TaskCompletionSource().Task));
+		await ctx.SetupAsync();
+		ctx.Render<TorrivoCanvas>();
+
+		await ctx.DisposeComponentsAsync();
+		Assert.False(ctx.Renderer.UnhandledException.IsCompleted);
+	}
+
+	[Fact]
 	public async Task Canvas_puts_its_saved_image_on_the_page_before_drawing_it()
 	{
 		await using var ctx = new TorrivoTestContext();

@@ -392,12 +392,12 @@ namespace Torrivo.Web.UI.Components.Canvas
 
         #region IDisposable
         /// <summary>
-        /// Throws NullReferenceException if disposed before SetupModules has created the service.
+        /// The service is still null if disposed before SetupModules has created it.
         /// </summary>
         public void Dispose()
         {
             // cleanup onResize handler
-            WindowSizeService.RemoveResizeEventHandler(HandleWindowResize);
+            WindowSizeService?.RemoveResizeEventHandler(HandleWindowResize);
         }
         #endregion
 
