@@ -398,6 +398,7 @@ namespace Torrivo.Web.UI.Components.Canvas
         {
             // cleanup onResize handler
             WindowSizeService?.RemoveResizeEventHandler(HandleWindowResize);
+            _ = canvasModuleReference?.DisposeAsync();
         }
         #endregion
 
