@@ -10,6 +10,7 @@ using Torrivo.Web.UI.Components;
 using Torrivo.Web.UI.Components.Avatars;
 using Torrivo.Web.UI.Components.Loaders;
 using Torrivo.Web.UI.Components.Notifications;
+using Torrivo.Web.UI.Components.Select;
 using Xunit;
 
 namespace Torrivo.Web.UI.Tests;
@@ -160,6 +161,25 @@ public class ComponentTests
 		Assert.True(dropdown.Find("dropdown-indicator").HasAttribute("opened"));
 		Assert.Empty(blank.FindAll("tooltip"));
 		Assert.NotEmpty(ctx.Render<PageLoader>().FindAll("page-loader loading-spinner spinner"));
+	}
+
+	[Fact]
+	public async Task Selects_clear_a_removed_choice_and_take_a_choice_after_the_parent_passes_no_list_again()
+	{
+		await using var ctx = await Started();
+		string? value = "b";
+		List<string>? chosen = null;
+		var single = ctx.Render<DropdownSelect<string>>(p => p.Add(x => x.Options, ["a", "b"]).Add(x => x.Value, value).Add(x => x.ValueChanged, v => value = v)
+			.Add<DropdownSelectChosenOptions<string>, string>(x => x.SelectedItemTemplate, item => c => c.Add(x => x.ChosenOptions, [item])));
+		var multi = ctx.Render<DropdownMultiSelect<string>>(p => p.Add(x => x.Options, ["a", "b"]).Add(x => x.ChosenOptionsChanged, c => chosen = c));
+
+		single.Find("button.remove-option").Click();
+		multi.Render(p => p.Add(x => x.ChosenOptions, null));
+		multi.Find("popup-trigger").Click();
+		multi.FindAll("select-option")[1].Click();
+
+		Assert.Null(value);
+		Assert.Equal(["b"], chosen);
 	}
 
 	[Theory]

@@ -66,10 +66,9 @@ public class DropdownMultiSelect<TItem> : ComponentBase, ISelectComponent<TItem>
     }
 
     /// <summary>
-    /// Only run once, so if the parent later passes null for ChosenOptions, IsSelected and the
-    /// select methods will throw.
+    /// Runs on every parameter set, so a parent that passes null again still gets an empty list.
     /// </summary>
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
         this.ChosenOptions = this.ChosenOptions ?? new();
     }

@@ -52,14 +52,14 @@ public class DropdownSelect<TItem> : SingleSelectDropdownComponentBase<TItem>
     }
 
     /// <summary>
-    /// Only a null item clears the value. Any other item leaves Value as it is and just closes the
-    /// popup.
+    /// A null item or the selected one clears the value. Any other item leaves Value as it is and
+    /// just closes the popup.
     /// </summary>
     public override async Task DeselectItem(TItem item)
     {
         if (Disabled) return;
 
-        if (object.Equals(item, null))
+        if (object.Equals(item, null) || IsSelected(item))
         {
             Value = default;
             await HandleValueChanged(Value);
