@@ -54,6 +54,18 @@ public class AddressTests
 	}
 
 	[Fact]
+	public async Task Choosing_a_lookup_result_with_no_address_to_fill_reports_the_error()
+	{
+		await using var ctx = await Context(("p2", "100 Collins St, Melbourne VIC 3000, Australia", [Part("route", "Collins St")]));
+		var cut = ctx.Render<AddressLookup>(p => p.Add(x => x.Value, null));
+
+		cut.Find(".external popup-trigger").Click();
+		cut.Find(".external select-for-filter input").Input("collins");
+
+		Assert.Throws<InvalidOperationException>(() => cut.WaitForElement(".external select-option").Click());
+	}
+
+	[Fact]
 	public async Task A_lookup_maps_missing_parts_and_an_unknown_country_without_guessing()
 	{
 		await using var ctx = await Context(("p9", "Route 66, Nowhere", [Part("route", "Route 66"), Part("administrative_area_level_1", "Far Away", "FA"), Part("country", "Atlantis")]));

@@ -43,12 +43,11 @@ public class AddressLookup : EditorFor<AddressModel>
     private AddressLookupModel? LookupModel
     {
         get => this._lookupModel;
-        // Setting this runs the async update without awaiting it, so the model is replaced after
-        // the setter returns, and an exception thrown there is not observed by the caller.
+        // The select's ValueChanged awaits the update after setting this, so an exception thrown
+        // there reaches the caller.
         set
         {
             this._lookupModel = value;
-            this.UpdateAddressFromLookup();
         }
     }
 
@@ -72,7 +71,7 @@ public class AddressLookup : EditorFor<AddressModel>
         builder.OpenComponent<SelectForEntityModel<AddressLookupModel, KeywordsFilterModel>>(5);
         builder.AddComponentParameter(6, "Disabled", this.Disabled);
         builder.AddComponentParameter(7, "Value", this.LookupModel);
-        builder.AddComponentParameter(8, "ValueChanged", EventCallback.Factory.Create<AddressLookupModel>(this, value => this.LookupModel = value));
+        builder.AddComponentParameter(8, "ValueChanged", EventCallback.Factory.Create<AddressLookupModel>(this, value => { this.LookupModel = value; return this.UpdateAddressFromLookup(); }));
         builder.AddComponentParameter(9, "AllowEmpty", false);
         builder.AddComponentParameter(10, "EmptyItemTemplate", (RenderFragment)(empty => empty.AddContent(11, "Select an address")));
         builder.CloseComponent();
@@ -99,8 +98,8 @@ public class AddressLookup : EditorFor<AddressModel>
 
     protected override async Task OnInitializedAsync()
     {
-        // Writes the backing field so initial mapping does not call UpdateAddressFromLookup and
-        // overwrite the address being loaded.
+        // Sets the lookup without UpdateAddressFromLookup, so initial mapping does not overwrite
+        // the address being loaded.
         this._lookupModel = await this._addressLookupMapper.AddressModelToAddressLookup(this.Value);
     }
 
