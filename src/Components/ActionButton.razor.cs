@@ -32,9 +32,14 @@ public partial class ActionButton : ComponentBase
 			// Renders now so the loading attribute is shown before the awaited callback starts.
 			StateHasChanged();
 
-			await OnClick.InvokeAsync();
-
-			_performingAction = false;
+			try
+			{
+				await OnClick.InvokeAsync();
+			}
+			finally
+			{
+				_performingAction = false;
+			}
 		}
 	}
 }
