@@ -5,7 +5,7 @@ namespace Torrivo.Web.UI.Components.Menus;
 
 /// <summary>
 /// An item counts as active when its Href equals the current base-relative path with the query
-/// string removed.
+/// string and fragment removed.
 /// </summary>
 public class MenuItemActiveService
 {
@@ -18,7 +18,7 @@ public class MenuItemActiveService
     }
     public bool ItemIsActive(MenuItemModel item)
     {
-        string activePart = $"/{_navigationManager.ToBaseRelativePath(_navigationManager.Uri).Split("?")[0]}";
+        string activePart = $"/{_navigationManager.ToBaseRelativePath(_navigationManager.Uri).Split('?', '#')[0]}";
         // The match ignores case, and an item with a null Href never matches.
         return string.Equals(activePart, item.Href, StringComparison.OrdinalIgnoreCase);
     }
