@@ -88,6 +88,8 @@ namespace Torrivo.Web.UI.Components
 			if (moduleRef != null && _selfReference != null)
 			{
 				await moduleRef.InvokeVoidAsync("dispose", _selfReference);
+				await moduleRef.DisposeAsync();
+				_selfReference.Dispose();
 			}
 		}
 
