@@ -45,10 +45,8 @@ public class NotificationItem : ComponentBase
         if (timePassedHours == 1)
             return $"{timePassedHours} hour ago";
 
-        // This branch rounds where the others truncate. For example, 2.6 minutes prints "3 minutes
-        // ago".
         if (timePassedMinutes > 1)
-            return $"{timePassed.TotalMinutes.ToString("0")} minutes ago";
+            return $"{timePassedMinutes} minutes ago";
 
         if (timePassedMinutes == 1)
             return $"{timePassedMinutes} minute ago";
