@@ -23,6 +23,8 @@ public class MenuComponentBase : ComponentBase, IDisposable
         // applied a second time.
         parameters.SetParameterProperties(this);
 
+        // Removed first, so that repeated parameter sets keep a single subscription.
+        MenuModelProvider.MenuModelChanged -= HandleMenuModelChanged;
         MenuModelProvider.MenuModelChanged += HandleMenuModelChanged;
         MenuModelProvider.Initialise();
         await base.SetParametersAsync(ParameterView.Empty);
