@@ -23,7 +23,7 @@ namespace Torrivo.Web.UI.Components.Canvas
             // Include alpha for rgba
             float alpha = c.A / 255f;
             // Alpha is a 0..1 fraction with up to two decimals, e.g. A=128 gives 0.5.
-            return $"rgba({c.R}, {c.G}, {c.B}, {alpha:0.##})";
+            return FormattableString.Invariant($"rgba({c.R}, {c.G}, {c.B}, {alpha:0.##})");
         }
     }
 }
