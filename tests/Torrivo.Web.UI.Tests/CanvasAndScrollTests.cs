@@ -28,7 +28,8 @@ public class CanvasAndScrollTests
 		await using var ctx = new TorrivoTestContext();
 		await ctx.SetupAsync();
 		var js = ctx.JSInterop.SetupModule(CanvasModule);
-		js.Setup<RectangleF>("getCanvasBoundingRect", _ => true).SetResult(new RectangleF(10, 20, 300, 200));
+		var bounds = js.Setup<RectangleF>("getCanvasBoundingRect", _ => true);
+		bounds.SetResult(new RectangleF(10, 20, 300, 200));
 		js.Setup<string>("getCanvasBase64", _ => true).SetResult(Convert.ToBase64String([1, 2, 3]));
 		DocumentSummaryModel? uploaded = null;
 		var changes = 0;
@@ -53,6 +54,9 @@ public class CanvasAndScrollTests
 		Assert.Equal([10, 30, 10, 30, "#FF0000", 4, true], Stroke());
 		cut.FindAll("button.colour")[2].Click();
 		Assert.Equal([10, 30, 10, 30, "#0000FF", 2, false], Stroke());
+		// The page scrolls down 100 px, which renders nothing.
+		bounds.SetResult(new RectangleF(10, -80, 300, 200));
+		Assert.Equal([10, 30, 110, 130, "#0000FF", 2, false], Stroke());
 		var drawn = changes;
 		cut.Find("button.clear").Click();
 		js.VerifyInvoke("clearCanvas");
@@ -80,6 +84,33 @@ public class CanvasAndScrollTests
 		await cut.InvokeAsync(import.SetResult);
 
 		cut.WaitForAssertion(() => Assert.Single(js.Invocations["drawImageToCanvas"]));
+		Assert.Equal(saved, cut.Find("img").GetAttribute("src"));
+	}
+
+	[Fact]
+	public async Task Canvas_left_before_its_module_has_loaded_goes_quietly()
+	{
+		await using var ctx = new TorrivoTestContext();
+		ctx.Services.AddSingleton<IJSRuntime>(new SlowImport(ctx.JSInterop.JSRuntime, new TaskCompletionSource().Task));
+		await ctx.SetupAsync();
+		ctx.Render<TorrivoCanvas>();
+
+		await ctx.DisposeComponentsAsync();
+		Assert.False(ctx.Renderer.UnhandledException.IsCompleted);
+	}
+
+	[Fact]
+	public async Task Canvas_puts_its_saved_image_on_the_page_before_drawing_it()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		// Drawing waits for the image to load, as in a browser.
+		var draw = ctx.JSInterop.SetupModule(CanvasModule).SetupVoid("drawImageToCanvas", _ => true);
+		const string saved = "data:image/png;base64,AAAA";
+
+		var cut = ctx.Render<TorrivoCanvas>(p => p.Add(x => x.Width, 100).Add(x => x.Height, 50).Add(x => x.CanvasImage, new DocumentSummaryModel { ContentUrl = saved }));
+
+		cut.WaitForAssertion(() => Assert.Single(draw.Invocations));
 		Assert.Equal(saved, cut.Find("img").GetAttribute("src"));
 	}
 

@@ -135,6 +135,10 @@ namespace Torrivo.Web.UI.Components.Canvas
                 await SetBackgroundImgSrc();
                 await SetCanvasImgSrc();
                 _canvasInitializationReady = true;
+                // The sources reach the img elements only in the next render, which then sets the
+                // canvas up.
+                StateHasChanged();
+                return;
             }
 
             // The module is imported in OnInitializedAsync, which may still be running on the first
@@ -292,10 +296,12 @@ namespace Torrivo.Web.UI.Components.Canvas
             await DrawPenUp();
         }
 
-        private void OnMouseDown(MouseEventArgs args)
+        private async Task OnMouseDown(MouseEventArgs args)
         {
             if (_touchEventInProgress) return;
 
+            // As on touch start, since scrolling moves the canvas without any render.
+            canvasRectangle = await canvasModuleReference.InvokeAsync<RectangleF>("getCanvasBoundingRect", _canvasReference);
             DrawPenDown(args.ClientX, args.ClientY);
         }
 
@@ -386,12 +392,13 @@ namespace Torrivo.Web.UI.Components.Canvas
 
         #region IDisposable
         /// <summary>
-        /// Throws NullReferenceException if disposed before SetupModules has created the service.
+        /// The service is still null if disposed before SetupModules has created it.
         /// </summary>
         public void Dispose()
         {
             // cleanup onResize handler
-            WindowSizeService.RemoveResizeEventHandler(HandleWindowResize);
+            WindowSizeService?.RemoveResizeEventHandler(HandleWindowResize);
+            _ = canvasModuleReference?.DisposeAsync();
         }
         #endregion
 
