@@ -10,6 +10,7 @@ using Torrivo.Web.Shared.Models.Filtering;
 using Torrivo.Web.Shared.Models.RichText;
 using Torrivo.Web.Shared.Models.Tags;
 using Torrivo.Web.Shared.Models.Users;
+using Torrivo.Web.UI.Components.Forms;
 using Torrivo.Web.UI.Components.Forms.Config;
 using Torrivo.Web.UI.Components.Forms.DisplayFor;
 using Torrivo.Web.UI.Components.Forms.EditorFor;
@@ -198,5 +199,18 @@ public class FormEditorTests
 		Assert.Equal("Download", shown("manual"));
 		Assert.NotNull(Shown(app, "photo").QuerySelector("document-preview img"));
 		Assert.Equal("<p>Handle with care</p>", Shown(app, "notes").QuerySelector("div.ql-editor")!.InnerHtml);
+	}
+
+	[Fact]
+	public async Task A_property_field_without_a_receiver_keeps_what_is_typed()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		var widget = new Widget { Description = "Gear" };
+		var field = ctx.Render<FormFieldForProperty>(p => p.Add(x => x.Owner, widget).Add(x => x.Property, typeof(Widget).GetProperty(nameof(Widget.Description))!));
+
+		field.Find("input").Change("Brass gear");
+
+		Assert.Equal(("Brass gear", "Brass gear"), (widget.Description, field.Find("input").GetAttribute("value")));
 	}
 }

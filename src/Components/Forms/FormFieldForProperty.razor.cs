@@ -70,6 +70,8 @@ public class FormFieldForProperty : ComponentBase
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
+        // A change re-renders this component without new parameters, so the value is read afresh.
+        formFieldForParameters["Value"] = Property.GetValue(Owner);
         builder.OpenComponent<DynamicComponent>(0);
         builder.AddComponentParameter(1, "Type", formFieldForType);
         builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)formFieldForParameters!);
