@@ -213,4 +213,17 @@ public class FormEditorTests
 
 		Assert.Equal(("Brass gear", "Brass gear"), (widget.Description, field.Find("input").GetAttribute("value")));
 	}
+
+	[Fact]
+	public async Task The_default_editor_edits_the_items_of_a_text_array_in_place()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		string[] parts = ["Spring"];
+		var field = ctx.Render<FormFieldFor<string[]>>(p => p.Add(x => x.Value, parts));
+
+		field.Find("inline-list-item input").Change("Coil");
+
+		Assert.Equal(["Coil"], parts);
+	}
 }

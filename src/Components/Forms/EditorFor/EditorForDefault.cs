@@ -82,9 +82,9 @@ public class EditorForDefault<TObject> : EditorFor<TObject>
 
     private System.Type? GetInlineListComponentType()
     {
-        // Single() requires exactly one generic argument, so a non-generic IList such as ArrayList
-        // or an array type throws here.
-        var inner = typeof(TObject).GetGenericArguments().Single();
+        // An array gives its element type; otherwise Single() requires exactly one generic argument,
+        // so a non-generic IList such as ArrayList throws here.
+        var inner = typeof(TObject).GetElementType() ?? typeof(TObject).GetGenericArguments().Single();
         var cls = typeof(EditorForInlineList<>).MakeGenericType(inner); // Use urinary generc type abstraction with reflection
         return cls;
     }

@@ -31,7 +31,7 @@ public class InlineListItem<TObject> : ComponentBase
             __builder.AddMarkupContent(6, "\r\n\t\t");
             __builder.OpenComponent<EditorFor<TObject>>(7);
             __builder.AddComponentParameter(8, "Value", Value);
-            __builder.AddComponentParameter(9, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TObject>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => Value = __value, Value)));
+            __builder.AddComponentParameter(9, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TObject>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => _parentEditor.Value[Index] = Value = __value, Value)));
             __builder.AddComponentParameter(10, "ValueExpression", (Expression<Func<TObject>>)(() => Value));
             __builder.CloseComponent();
             __builder.CloseElement();
