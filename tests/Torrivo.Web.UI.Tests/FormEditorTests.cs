@@ -226,4 +226,16 @@ public class FormEditorTests
 
 		Assert.Equal(["Coil"], parts);
 	}
+
+	[Fact]
+	public async Task The_html_display_shows_nothing_once_its_fragment_is_taken_away()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		var field = ctx.Render<FormFieldFor<HtmlFragmentModel>>(p => p.Add(x => x.ReadOnly, true).Add(x => x.Value, new HtmlFragmentModel { Body = "<p>Oil</p>" }));
+
+		field.Render(p => p.Add(x => x.Value, null!));
+
+		Assert.Empty(field.Find("display-for[type=html-fragment] div").InnerHtml);
+	}
 }

@@ -18,7 +18,7 @@ public class DisplayForHtmlFragment : DisplayFor<HtmlFragmentModel>
         __builder.AddAttribute(1, "type", "html-fragment");
         __builder.OpenElement(2, "div");
         __builder.AddAttribute(3, "class", HtmlEditor.DisplayClass);
-        __builder.AddMarkupContent(4, Value.Body);
+        __builder.AddMarkupContent(4, Value?.Body);
         __builder.CloseElement();
         __builder.CloseElement();
     }
