@@ -228,6 +228,20 @@ public class FormEditorTests
 	}
 
 	[Fact]
+	public async Task A_time_only_date_editor_hands_on_a_cleared_time()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		DateTime? inspected = new DateTime(2024, 6, 7, 8, 30, 0);
+		var editor = ctx.Render<EditorForNullableDate>(p => p.Add(x => x.WithDate, false).Add(x => x.WithTime, true)
+			.Add(x => x.Value, inspected).Add(x => x.ValueChanged, value => inspected = value));
+
+		editor.Find("input[type=time]").Change("");
+
+		Assert.Null(inspected);
+	}
+
+	[Fact]
 	public async Task The_html_display_shows_nothing_once_its_fragment_is_taken_away()
 	{
 		await using var ctx = new TorrivoTestContext();
