@@ -30,9 +30,9 @@ public class EditorForBool : EditorFor<bool>
         // The binder converts the checkbox change to bool and assigns CurrentValue, which goes
         // through the base class update path rather than writing Value directly.
         builder.AddAttribute(13, "onchange", EventCallback.Factory.CreateBinder(this, (bool value) => CurrentValue = value, CurrentValue));
-        // Tells the renderer the binder updates "value", so the browser's current state is kept in
+        // Tells the renderer the binder updates "checked", so the browser's current state is kept in
         // sync when the bound value changes.
-        builder.SetUpdatesAttributeName("value");
+        builder.SetUpdatesAttributeName("checked");
         builder.AddAttribute(14, "torrivo-editor-for-bool");
         builder.CloseElement();
 
