@@ -5,7 +5,7 @@ using System.Reflection;
 namespace Torrivo.Web.UI.Components.Forms.Config;
 
 /// <summary>
-/// Holds the settings written by the fluent config, keyed by type name and property name.
+/// Holds the settings written by the fluent config, keyed by full type name and property name.
 /// </summary>
 public class FormComponentGlobalConfig
 {
@@ -20,9 +20,8 @@ public class FormComponentGlobalConfig
 			// ReflectedType is the type the property was looked up on, so a property inherited
 			// from a base type is keyed under the derived type's name.
 			var type = pInfo.ReflectedType ?? pInfo.DeclaringType ?? throw new Exception("ConfiguredPropertyKey requires PropertyInfo to have defined ReflectedType or DeclaringType");
-			// Only the short type name is used, so same-named types in different namespaces share
-			// settings.
-			Type = type.Name;
+			// The full name keeps same-named types in different namespaces apart.
+			Type = type.FullName ?? type.Name;
 		}
 	}
 
