@@ -8,7 +8,7 @@ namespace Torrivo.Web.UI.Components.Forms.EditorFor;
 /// Base for all field editors: binds Value through ValueChanged and ties the field to the cascaded
 /// EditContext so CSS classes and validation follow it.
 /// </summary>
-public class EditorFor<TObject> : ComponentBase
+public class EditorFor<TObject> : ComponentBase, IDisposable
 {
     bool _hasInitializedParameters = false;
 
@@ -17,6 +17,8 @@ public class EditorFor<TObject> : ComponentBase
     [CascadingParameter] private EditContext _cascadedEditContext { get; set; } = default!;
 
     EditContext _editContext;
+
+    EventHandler<ValidationStateChangedEventArgs> _validationStateChanged;
 
     /// <summary>
     /// Gets the associated <see cref="EditContext"/>.
@@ -126,10 +128,11 @@ public class EditorFor<TObject> : ComponentBase
             if (_fieldIdentifier != null && _editContext != null)
             {
                 // Subscribe to change events
-                _editContext.OnValidationStateChanged += (o, e) =>
+                _validationStateChanged = (o, e) =>
                 {
                     StateHasChanged();
                 };
+                _editContext.OnValidationStateChanged += _validationStateChanged;
             }
 
             _hasInitializedParameters = true;
@@ -172,6 +175,14 @@ public class EditorFor<TObject> : ComponentBase
         {
             // Make sure parent context knows we have changed
             EditContext.NotifyFieldChanged(_fieldIdentifier.Value);
+        }
+    }
+
+    void IDisposable.Dispose()
+    {
+        if (_validationStateChanged is not null)
+        {
+            _editContext.OnValidationStateChanged -= _validationStateChanged;
         }
     }
 }
