@@ -8,7 +8,7 @@ namespace Torrivo.Web.UI.Components.Forms.ValidationFor;
 
 [Authorize]
 #pragma warning disable BL0006 // Do not use RenderTree types
-public class ValidationFor<TValue> : ComponentBase
+public class ValidationFor<TValue> : ComponentBase, IDisposable
 {
     private bool hasInitalized = false;
     private FieldIdentifier? _fieldIdentifier;
@@ -102,6 +102,15 @@ public class ValidationFor<TValue> : ComponentBase
             && _messageStore != null)
         {
             _messageStore.Clear(_fieldIdentifier.Value);
+        }
+    }
+
+    public void Dispose()
+    {
+        if (_messageStore != null)
+        {
+            EditContext.OnFieldChanged -= FieldChanged;
+            EditContext.OnValidationStateChanged -= HandleValidationStateChanged;
         }
     }
 #pragma warning restore BL0006 
