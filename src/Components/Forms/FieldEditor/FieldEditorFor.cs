@@ -44,7 +44,7 @@ public class FieldEditorFor<TField> : ComponentBase
     /// </summary>
     public override Task SetParametersAsync(ParameterView parameters)
     {
-        base.SetParametersAsync(parameters);
+        parameters.SetParameterProperties(this);
         _fieldIdentifier= ValueExpression == null
             ? ValueIdentifier
             : FieldIdentifier.Create(ValueExpression); ;
