@@ -104,14 +104,18 @@ public class EditorForNullableDate : EditorFor<DateTime?>
     }
 
     /// <summary>
-    /// The time input gets its own id, derived from _inputId, only when both inputs are shown;
-    /// otherwise _timeInputId is left as it is.
+    /// The time input gets its own id, derived from _inputId, when both inputs are shown, and
+    /// _inputId itself when it is shown alone.
     /// </summary>
     protected override void OnParametersSet()
     {
         if (_dateAndTime && !string.IsNullOrEmpty(_inputId))
         {
             _timeInputId = _inputId + "-time";
+        }
+        else if (!WithDate)
+        {
+            _timeInputId = _inputId;
         }
     }
 }
