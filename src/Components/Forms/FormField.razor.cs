@@ -53,9 +53,9 @@ public class FormField : ComponentBase
 
     protected override void OnParametersSet()
     {
-        // Unmatched attributes are captured into this dictionary, and it is then passed on to the
-        // form-field element.
-        InputAttributes = InputAttributes ?? new Dictionary<string, object>();
+        // Unmatched attributes are captured into this dictionary, and a copy of it is passed on to
+        // the form-field element, so the caller's dictionary stays as given.
+        InputAttributes = new Dictionary<string, object>(InputAttributes ?? new Dictionary<string, object>());
         if (!InputAttributes.ContainsKey("class"))
         {
             // Supplies a class derived from Label only when the caller did not give one.
