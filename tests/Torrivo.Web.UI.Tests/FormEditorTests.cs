@@ -26,7 +26,8 @@ namespace Torrivo.Web.UI.Tests;
 
 /// <summary>
 /// The form editors: which component each property type gets, and each editor family on the
-/// widget Cog's update page, saved and read back on its display page.
+/// widget Cog's update page, saved and read back on its display page; fields and editors that the
+/// widget does not reach are rendered on their own.
 /// </summary>
 public class FormEditorTests
 {
