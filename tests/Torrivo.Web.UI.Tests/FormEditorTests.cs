@@ -10,6 +10,7 @@ using Torrivo.Web.Shared.Models.Filtering;
 using Torrivo.Web.Shared.Models.RichText;
 using Torrivo.Web.Shared.Models.Tags;
 using Torrivo.Web.Shared.Models.Users;
+using Torrivo.Web.UI.Components.Forms;
 using Torrivo.Web.UI.Components.Forms.Config;
 using Torrivo.Web.UI.Components.Forms.DisplayFor;
 using Torrivo.Web.UI.Components.Forms.EditorFor;
@@ -25,7 +26,8 @@ namespace Torrivo.Web.UI.Tests;
 
 /// <summary>
 /// The form editors: which component each property type gets, and each editor family on the
-/// widget Cog's update page, saved and read back on its display page.
+/// widget Cog's update page, saved and read back on its display page; fields and editors that the
+/// widget does not reach are rendered on their own.
 /// </summary>
 public class FormEditorTests
 {
@@ -198,5 +200,57 @@ public class FormEditorTests
 		Assert.Equal("Download", shown("manual"));
 		Assert.NotNull(Shown(app, "photo").QuerySelector("document-preview img"));
 		Assert.Equal("<p>Handle with care</p>", Shown(app, "notes").QuerySelector("div.ql-editor")!.InnerHtml);
+	}
+
+	[Fact]
+	public async Task A_property_field_without_a_receiver_keeps_what_is_typed()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		var widget = new Widget { Description = "Gear" };
+		var field = ctx.Render<FormFieldForProperty>(p => p.Add(x => x.Owner, widget).Add(x => x.Property, typeof(Widget).GetProperty(nameof(Widget.Description))!));
+
+		field.Find("input").Change("Brass gear");
+
+		Assert.Equal(("Brass gear", "Brass gear"), (widget.Description, field.Find("input").GetAttribute("value")));
+	}
+
+	[Fact]
+	public async Task The_default_editor_edits_the_items_of_a_text_array_in_place()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		string[] parts = ["Spring"];
+		var field = ctx.Render<FormFieldFor<string[]>>(p => p.Add(x => x.Value, parts));
+
+		field.Find("inline-list-item input").Change("Coil");
+
+		Assert.Equal(["Coil"], parts);
+	}
+
+	[Fact]
+	public async Task A_time_only_date_editor_hands_on_a_cleared_time()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		DateTime? inspected = new DateTime(2024, 6, 7, 8, 30, 0);
+		var editor = ctx.Render<EditorForNullableDate>(p => p.Add(x => x.WithDate, false).Add(x => x.WithTime, true)
+			.Add(x => x.Value, inspected).Add(x => x.ValueChanged, value => inspected = value));
+
+		editor.Find("input[type=time]").Change("");
+
+		Assert.Null(inspected);
+	}
+
+	[Fact]
+	public async Task The_html_display_shows_nothing_once_its_fragment_is_taken_away()
+	{
+		await using var ctx = new TorrivoTestContext();
+		await ctx.SetupAsync();
+		var field = ctx.Render<FormFieldFor<HtmlFragmentModel>>(p => p.Add(x => x.ReadOnly, true).Add(x => x.Value, new HtmlFragmentModel { Body = "<p>Oil</p>" }));
+
+		field.Render(p => p.Add(x => x.Value, null!));
+
+		Assert.Empty(field.Find("display-for[type=html-fragment] div").InnerHtml);
 	}
 }
