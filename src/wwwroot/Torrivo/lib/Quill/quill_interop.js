@@ -20,6 +20,7 @@ export function initHtmlEditor() {
 }
 
 export async function createHtmlEditor(element, dotNetRef, content, attachments, options) {
+    if (!element) return; // the page was left while Quill loaded, and its element went with it
     await initHtmlEditor();
     let state = editors.get(element);
     if (!state) {
