@@ -29,10 +29,10 @@ public class ModelPageTitle<TModel> : ComponentBase
             : await TitleProvider.GetPageTitle(Model);
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "h1");
-        __builder.AddContent(1, title);
-        __builder.CloseElement();
+        builder.OpenElement(0, "h1");
+        builder.AddContent(1, title);
+        builder.CloseElement();
     }
 }

@@ -12,7 +12,7 @@ namespace Torrivo.Web.UI.AutoPages.ListPage;
 /// Single-field sort dropdown bound to a cascading orderable data source.
 /// </summary>
 [Authorize]
-public class ListOrderSelect <TListModel> : ComponentBase
+public class ListOrderSelect<TListModel> : ComponentBase
 {
 	[Inject] public required IListItemOrderOptionsProvider<TListModel> OrderOptionsProvider { protected get; init; }
 
