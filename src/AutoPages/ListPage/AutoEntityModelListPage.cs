@@ -37,11 +37,11 @@ public class AutoEntityModelListPage<TListModel, TFilterModel> : BaseAutoPage
         await base.SetParametersAsync(ParameterView.Empty);
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<ListPage<TListModel, TFilterModel>>(0);
-        __builder.AddComponentParameter(1, "Identifier", AutoPageIdentifier);
-        __builder.AddComponentParameter(2, "PageConfig", _config);
-        __builder.CloseComponent();
+        builder.OpenComponent<ListPage<TListModel, TFilterModel>>(0);
+        builder.AddComponentParameter(1, "Identifier", AutoPageIdentifier);
+        builder.AddComponentParameter(2, "PageConfig", _config);
+        builder.CloseComponent();
     }
 }
