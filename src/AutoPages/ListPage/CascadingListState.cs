@@ -37,7 +37,7 @@ public class CascadingListState<TListModel, TFilterModel> : ComponentBase, IDisp
 
 	[Inject] protected ListStateFilterInitializer<TListModel, TFilterModel> FilterModelInitializer { get; set; }
 
-	[Inject] protected ListStateOrderInitializer<TListModel> OrderModelInitialzier { get; set; }
+	[Inject] protected ListStateOrderInitializer<TListModel> OrderModelInitializer { get; set; }
 
 	private PersistingComponentStateSubscription _subscription;
 
@@ -72,7 +72,7 @@ public class CascadingListState<TListModel, TFilterModel> : ComponentBase, IDisp
 
 			// Explicit Filter and Order parameters win over the initializers; the page number
 			// falls back to 1 when "page" is missing or unparsable.
-			var order = Order ?? await OrderModelInitialzier.InitOrderModel();
+			var order = Order ?? await OrderModelInitializer.InitOrderModel();
 
 			// Find page number
 			var page = NavigationManager.TryGetQueryParameter<int>("page", out var p) ? p : 1;
