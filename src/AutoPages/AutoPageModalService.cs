@@ -32,8 +32,7 @@ public class AutoPageModalService
         // matching Id parameter.
         var modalParams = GetModalParameters(id);
         // Completes only when the modal closes, returning the result the page closed it with.
-        var result = await _modalService.Show<TDisplayPage>(title, modalParams).Result;
-        return result;
+        return await _modalService.Show<TDisplayPage>(title, modalParams).Result;
     }
 
     /// <summary>
@@ -46,8 +45,7 @@ public class AutoPageModalService
         where TDisplayPage : IComponent
     {
         // Without an id the page gets no parameters and has to work out its own content.
-        var result = await _modalService.Show<TDisplayPage>(title).Result;
-        return result;
+        return await _modalService.Show<TDisplayPage>(title).Result;
     }
 
     /// <summary>
@@ -59,8 +57,7 @@ public class AutoPageModalService
     public async Task<ModalResult> ShowListPageModal<TListPage>(string title = "")
         where TListPage : IComponent
     {
-        var result = await _modalService.Show<TListPage>(title).Result;
-        return result;
+        return await _modalService.Show<TListPage>(title).Result;
     }
 
     /// <summary>
@@ -72,8 +69,7 @@ public class AutoPageModalService
     public async Task<ModalResult> ShowInsertPageModal<TInsertPage>(string title = "")
         where TInsertPage : IComponent
     {
-        var result = await _modalService.Show<TInsertPage>(title).Result;
-        return result;
+        return await _modalService.Show<TInsertPage>(title).Result;
     }
 
     /// <summary>
@@ -88,8 +84,7 @@ public class AutoPageModalService
     {
         // Same "Id" parameter contract as the display page overload.
         var modalParams = GetModalParameters(id);
-        var result = await _modalService.Show<TUpdatePage>(title, modalParams).Result;
-        return result;
+        return await _modalService.Show<TUpdatePage>(title, modalParams).Result;
     }
 
     /// <summary>
@@ -101,8 +96,7 @@ public class AutoPageModalService
     public async Task<ModalResult> ShowUpdatePageModal<TUpdatePage>(string title = "")
         where TUpdatePage : IComponent
     {
-        var result = await _modalService.Show<TUpdatePage>(title).Result;
-        return result;
+        return await _modalService.Show<TUpdatePage>(title).Result;
     }
 
     /// <summary>

@@ -25,7 +25,7 @@ public class ListItemActions<TModel> : AutoActions<ListItemModelActionContext<TM
 		_actionContext = ActionContext ?? new ListItemModelActionContext<TModel>
 		{
 			Model = Model,
-			DataSource = (IUpdateableDataSource)DataSource!
+			DataSource = DataSource
 		};
 	}
 }

@@ -66,7 +66,7 @@ public class ListItemProperty<TListModel> : ComponentBase
 
         builder.OpenComponent<DynamicComponent>(2);
         builder.AddComponentParameter(3, "Type", componentMetaData?.SummaryMetadata.ComponentType);
-        builder.AddComponentParameter(4, "Parameters", (IDictionary<string, object>)componentParameters);
+        builder.AddComponentParameter(4, "Parameters", componentParameters);
         builder.CloseComponent();
 
         builder.CloseElement();
