@@ -23,7 +23,7 @@ public class EditorForAddress : EditorFor<AddressModel>
         {
             builder.OpenComponent<EditorContext<AddressModel>>(1);
             builder.AddComponentParameter(2, "Value", this.Value);
-            builder.AddComponentParameter(3, "Editor", (EditorFor<AddressModel>)this);
+            builder.AddComponentParameter(3, "Editor", this);
             // The edit context handed in is ignored; fields bind straight to this.Value through
             // the closures built in RenderFields.
             builder.AddComponentParameter(4, "ChildContent", (RenderFragment<EditContext>)(context => this.RenderFields));
