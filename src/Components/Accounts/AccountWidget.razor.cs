@@ -33,27 +33,27 @@ public class AccountWidget : ComponentBase
     /// AuthorizeView picks between the full account card and a bare sign-in button by
     /// authentication state.
     /// </summary>
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "account-widget");
-        __builder.AddAttribute(1, "torrivo-account-widget");
-        __builder.OpenComponent<AuthorizeView>(2);
-        __builder.AddAttribute(3, "Authorized", (RenderFragment<AuthenticationState>)(context => __builder2 =>
+        builder.OpenElement(0, "account-widget");
+        builder.AddAttribute(1, "torrivo-account-widget");
+        builder.OpenComponent<AuthorizeView>(2);
+        builder.AddAttribute(3, "Authorized", (RenderFragment<AuthenticationState>)(context => authorizedBuilder =>
         {
-            __builder2.OpenComponent<AccountWidgetAuthorized>(4);
-            __builder2.CloseComponent();
+            authorizedBuilder.OpenComponent<AccountWidgetAuthorized>(4);
+            authorizedBuilder.CloseComponent();
         }));
-        __builder.AddAttribute(5, "NotAuthorized", (RenderFragment<AuthenticationState>)(context => __builder2 =>
+        builder.AddAttribute(5, "NotAuthorized", (RenderFragment<AuthenticationState>)(context => notAuthorizedBuilder =>
         {
-            __builder2.OpenElement(6, "button");
-            __builder2.AddAttribute(7, "class", "secondary");
-            __builder2.AddAttribute(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick_SignIn));
-            __builder2.AddAttribute(9, "torrivo-account-widget");
-            __builder2.AddContent(10, "Sign in");
-            __builder2.CloseElement();
+            notAuthorizedBuilder.OpenElement(6, "button");
+            notAuthorizedBuilder.AddAttribute(7, "class", "secondary");
+            notAuthorizedBuilder.AddAttribute(8, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick_SignIn));
+            notAuthorizedBuilder.AddAttribute(9, "torrivo-account-widget");
+            notAuthorizedBuilder.AddContent(10, "Sign in");
+            notAuthorizedBuilder.CloseElement();
         }));
-        __builder.CloseComponent();
-        __builder.CloseElement();
+        builder.CloseComponent();
+        builder.CloseElement();
     }
 }
 
@@ -79,83 +79,83 @@ public class AccountWidgetAuthorized : ComponentBase
     private UserModel _user;
     private TenantModel _tenant;
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "account-widget-authorized");
-        __builder.AddAttribute(1, "torrivo-account-widget-authorized");
-        __builder.OpenComponent<PopupControl>(2);
-        __builder.AddAttribute(3, "Trigger", (RenderFragment<bool>)(context => __builder2 =>
+        builder.OpenElement(0, "account-widget-authorized");
+        builder.AddAttribute(1, "torrivo-account-widget-authorized");
+        builder.OpenComponent<PopupControl>(2);
+        builder.AddAttribute(3, "Trigger", (RenderFragment<bool>)(context => triggerBuilder =>
         {
-            __builder2.OpenComponent<Avatar>(4);
+            triggerBuilder.OpenComponent<Avatar>(4);
             // The user loads asynchronously, so the first render passes a null model and the
             // avatar shows its placeholder.
-            __builder2.AddComponentParameter(5, "Model", _user?.Avatar);
-            __builder2.CloseComponent();
+            triggerBuilder.AddComponentParameter(5, "Model", _user?.Avatar);
+            triggerBuilder.CloseComponent();
         }));
-        __builder.AddAttribute(6, "Content", (RenderFragment<PopupControl>)(context => __builder2 =>
+        builder.AddAttribute(6, "Content", (RenderFragment<PopupControl>)(context => contentBuilder =>
         {
-            __builder2.OpenElement(7, "account-card");
-            __builder2.AddAttribute(8, "class", "popup-content");
-            __builder2.AddAttribute(9, "torrivo-account-widget-authorized");
+            contentBuilder.OpenElement(7, "account-card");
+            contentBuilder.AddAttribute(8, "class", "popup-content");
+            contentBuilder.AddAttribute(9, "torrivo-account-widget-authorized");
 
             // Until the user context arrives the card renders as an empty container.
             if (_user != null)
             {
-                __builder2.OpenElement(10, "account-card-info");
-                __builder2.AddAttribute(11, "torrivo-account-widget-authorized");
+                contentBuilder.OpenElement(10, "account-card-info");
+                contentBuilder.AddAttribute(11, "torrivo-account-widget-authorized");
 
-                __builder2.OpenElement(12, "h3");
-                __builder2.AddAttribute(13, "class", "title");
-                __builder2.AddAttribute(14, "torrivo-account-widget-authorized");
-                __builder2.AddContent(15, _user.FirstName);
-                __builder2.AddContent(16, " ");
-                __builder2.AddContent(17, _user.LastName);
-                __builder2.CloseElement();
-                __builder2.AddMarkupContent(18, "\r\n                        ");
+                contentBuilder.OpenElement(12, "h3");
+                contentBuilder.AddAttribute(13, "class", "title");
+                contentBuilder.AddAttribute(14, "torrivo-account-widget-authorized");
+                contentBuilder.AddContent(15, _user.FirstName);
+                contentBuilder.AddContent(16, " ");
+                contentBuilder.AddContent(17, _user.LastName);
+                contentBuilder.CloseElement();
+                contentBuilder.AddMarkupContent(18, "\r\n                        ");
 
-                __builder2.OpenElement(19, "span");
-                __builder2.AddAttribute(20, "class", "email");
-                __builder2.AddAttribute(21, "torrivo-account-widget-authorized");
-                __builder2.AddContent(22, _user.Email);
-                __builder2.CloseElement();
+                contentBuilder.OpenElement(19, "span");
+                contentBuilder.AddAttribute(20, "class", "email");
+                contentBuilder.AddAttribute(21, "torrivo-account-widget-authorized");
+                contentBuilder.AddContent(22, _user.Email);
+                contentBuilder.CloseElement();
 
                 // The tenant link appears only when the user context carries a tenant.
                 if (_tenant != null)
                 {
-                    __builder2.OpenElement(23, "a");
-                    __builder2.AddAttribute(24, "class", "company");
-                    __builder2.AddAttribute(25, "href", _webUrlHelper.GetAuthUrl("/tenant/selecttenant"));
-                    __builder2.AddAttribute(26, "torrivo-account-widget-authorized");
-                    __builder2.AddContent(27, _tenant.Name);
-                    __builder2.CloseElement();
+                    contentBuilder.OpenElement(23, "a");
+                    contentBuilder.AddAttribute(24, "class", "company");
+                    contentBuilder.AddAttribute(25, "href", _webUrlHelper.GetAuthUrl("/tenant/selecttenant"));
+                    contentBuilder.AddAttribute(26, "torrivo-account-widget-authorized");
+                    contentBuilder.AddContent(27, _tenant.Name);
+                    contentBuilder.CloseElement();
                 }
 
-                __builder2.CloseElement();
-                __builder2.AddMarkupContent(28, "\r\n                    ");
+                contentBuilder.CloseElement();
+                contentBuilder.AddMarkupContent(28, "\r\n                    ");
 
-                __builder2.OpenElement(29, "account-card-image");
-                __builder2.AddAttribute(30, "torrivo-account-widget-authorized");
-                __builder2.OpenComponent<Avatar>(31);
-                __builder2.AddComponentParameter(32, "Model", _user.Avatar);
-                __builder2.CloseComponent();
-                __builder2.CloseElement();
-                __builder2.AddMarkupContent(33, "\r\n                    ");
+                contentBuilder.OpenElement(29, "account-card-image");
+                contentBuilder.AddAttribute(30, "torrivo-account-widget-authorized");
+                contentBuilder.OpenComponent<Avatar>(31);
+                contentBuilder.AddComponentParameter(32, "Model", _user.Avatar);
+                contentBuilder.CloseComponent();
+                contentBuilder.CloseElement();
+                contentBuilder.AddMarkupContent(33, "\r\n                    ");
 
-                __builder2.OpenElement(34, "account-card-actions");
-                __builder2.AddAttribute(35, "torrivo-account-widget-authorized");
-                __builder2.OpenElement(36, "button");
-                __builder2.AddAttribute(37, "class", "sign-out");
-                __builder2.AddAttribute(38, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick_BeginSignOut));
-                __builder2.AddAttribute(39, "torrivo-account-widget-authorized");
-                __builder2.AddContent(40, "Sign out");
-                __builder2.CloseElement();
-                __builder2.CloseElement();
+                contentBuilder.OpenElement(34, "account-card-actions");
+                contentBuilder.AddAttribute(35, "torrivo-account-widget-authorized");
+                contentBuilder.OpenElement(36, "button");
+                contentBuilder.AddAttribute(37, "class", "sign-out");
+                contentBuilder.AddAttribute(38, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick_BeginSignOut));
+                contentBuilder.AddAttribute(39, "torrivo-account-widget-authorized");
+                contentBuilder.AddContent(40, "Sign out");
+                contentBuilder.CloseElement();
+                contentBuilder.CloseElement();
             }
 
-            __builder2.CloseElement();
+            contentBuilder.CloseElement();
         }));
-        __builder.CloseComponent();
-        __builder.CloseElement();
+        builder.CloseComponent();
+        builder.CloseElement();
     }
 
     /// <summary>

@@ -18,14 +18,14 @@ public class Avatar : ComponentBase
     [Parameter]
     public string Class { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "avatar");
-        __builder.AddAttribute(1, "class", Class);
+        builder.OpenElement(0, "avatar");
+        builder.AddAttribute(1, "class", Class);
         // With a null model the style still renders, with an empty colour value.
-        __builder.AddAttribute(2, "style", "background-color: " + Model?.ColourWebCode + ";");
-        __builder.AddAttribute(3, "placeholder", Model == null);
-        __builder.AddAttribute(4, "torrivo-avatar");
+        builder.AddAttribute(2, "style", "background-color: " + Model?.ColourWebCode + ";");
+        builder.AddAttribute(3, "placeholder", Model == null);
+        builder.AddAttribute(4, "torrivo-avatar");
 
         if (Model != null)
         {
@@ -33,27 +33,27 @@ public class Avatar : ComponentBase
             // non-empty one renders.
             if (!string.IsNullOrEmpty(Model.ContentUrl))
             {
-                __builder.OpenElement(5, "img");
-                __builder.AddAttribute(6, "src", Model.ContentUrl);
-                __builder.AddAttribute(7, "torrivo-avatar");
-                __builder.CloseElement();
+                builder.OpenElement(5, "img");
+                builder.AddAttribute(6, "src", Model.ContentUrl);
+                builder.AddAttribute(7, "torrivo-avatar");
+                builder.CloseElement();
             }
             else if (!string.IsNullOrEmpty(Model.Icon))
             {
-                __builder.OpenElement(8, "span");
-                __builder.AddAttribute(9, "class", Model.Icon);
-                __builder.AddAttribute(10, "torrivo-avatar");
-                __builder.CloseElement();
+                builder.OpenElement(8, "span");
+                builder.AddAttribute(9, "class", Model.Icon);
+                builder.AddAttribute(10, "torrivo-avatar");
+                builder.CloseElement();
             }
             else
             {
-                __builder.OpenElement(11, "span");
-                __builder.AddAttribute(12, "torrivo-avatar");
-                __builder.AddContent(13, Model.SummaryCharacters);
-                __builder.CloseElement();
+                builder.OpenElement(11, "span");
+                builder.AddAttribute(12, "torrivo-avatar");
+                builder.AddContent(13, Model.SummaryCharacters);
+                builder.CloseElement();
             }
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 };
