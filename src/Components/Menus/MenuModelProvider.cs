@@ -12,7 +12,7 @@ public class MenuModelProvider : IMenuModelProvider
     /// <summary>
     /// This may be null. In that case the menu starts with no auto-page items.
     /// </summary>
-    [Inject] public required IAutoPageMenuItemProvider? _autoControllerMenuItemProvider { protected get; init; }
+    [Inject] public required IAutoPageMenuItemProvider? _autoPageMenuItemProvider { protected get; init; }
     [Inject] public required IHostEnvironment _hostEnvironment { protected get; init; }
 
 
@@ -44,7 +44,7 @@ public class MenuModelProvider : IMenuModelProvider
     public virtual void Initialise()
     {
         menuModel = new MenuModel();
-        menuModel.MenuItems.AddRange(_autoControllerMenuItemProvider?.GetAutoPageMenuItems() ?? new List<MenuItemModel>());
+        menuModel.MenuItems.AddRange(_autoPageMenuItemProvider?.GetAutoPageMenuItems() ?? new List<MenuItemModel>());
 
         // The seeding page link appears only in the Development environment.
         if (_hostEnvironment.IsDevelopment())
