@@ -41,8 +41,7 @@ namespace Torrivo.Web.UI.Components
 				_selfReference = DotNetObjectReference.Create(this);
 
 				var jsModulePath = $"./Torrivo/js/scroll-visibility-loader.js";
-				var moduleRefTemp = await JSRuntime.InvokeAsync<IJSObjectReference>("import", jsModulePath);
-				moduleRef = moduleRefTemp;
+				moduleRef = await JSRuntime.InvokeAsync<IJSObjectReference>("import", jsModulePath);
 
 				// JS keeps _selfReference so it can call back the JSInvokable methods below.
 				await moduleRef.InvokeVoidAsync("init", _selfReference, domReference);
@@ -93,25 +92,25 @@ namespace Torrivo.Web.UI.Components
 			}
 		}
 
-		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
 		{
 			// Sequence numbers must stay fixed for each source position so the renderer's diff can
 			// match elements across renders.
-			__builder.OpenElement(0, "scroll-visibility-loader");
-			__builder.AddAttribute(1, "disable", Disable);
-			__builder.OpenElement(2, "scroll-observer");
+			builder.OpenElement(0, "scroll-visibility-loader");
+			builder.AddAttribute(1, "disable", Disable);
+			builder.OpenElement(2, "scroll-observer");
 			// Block display with a 1px height gives the observed element a non-zero box even when
 			// there is no content.
-			__builder.AddAttribute(3, "style", "display: block; height:1px;");
-			__builder.AddElementReferenceCapture(4, (__value) => {
-			domReference = __value;
+			builder.AddAttribute(3, "style", "display: block; height:1px;");
+			builder.AddElementReferenceCapture(4, (value) => {
+			domReference = value;
 			}
 			);
-			__builder.CloseElement();
+			builder.CloseElement();
 			if(executingAction){
-			__builder.AddContent(5, OnLoadTemplate);
+			builder.AddContent(5, OnLoadTemplate);
 			}
-			__builder.CloseElement();
+			builder.CloseElement();
 		}
 	}
 }

@@ -28,11 +28,11 @@ public class DynamicMenuItemComponent : ComponentBase
         ["Root"] = Root,
     };
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<DynamicComponent>(0);
-        __builder.AddComponentParameter(1, "Type", (object)_menuItemComponentType);
-        __builder.AddComponentParameter(2, "Parameters", (object)_menuItemComponentParameters);
-        __builder.CloseComponent();
+        builder.OpenComponent<DynamicComponent>(0);
+        builder.AddComponentParameter(1, "Type", _menuItemComponentType);
+        builder.AddComponentParameter(2, "Parameters", _menuItemComponentParameters);
+        builder.CloseComponent();
     }
 }

@@ -19,12 +19,12 @@ public class MenuItemComponentBase<TMenuItem> : ComponentBase where TMenuItem : 
     [Parameter]
     public bool Root { get; set; } = false;
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "span");
-        __builder.AddAttribute(1, "style", "color:red;");
-        __builder.AddContent(2, (string)$"{"MenuItemComponentBase"} implementation could not be found for {typeof(TMenuItem)}.");
-        __builder.CloseElement();
+        builder.OpenElement(0, "span");
+        builder.AddAttribute(1, "style", "color:red;");
+        builder.AddContent(2, $"{nameof(MenuItemComponentBase<TMenuItem>)} implementation could not be found for {typeof(TMenuItem)}.");
+        builder.CloseElement();
     }
 
     /// <summary>
@@ -32,25 +32,25 @@ public class MenuItemComponentBase<TMenuItem> : ComponentBase where TMenuItem : 
     /// </summary>
     protected RenderFragment _renderMenuItemChildren => RenderMenuItemChildren;
 
-    protected virtual void RenderMenuItemChildren(RenderTreeBuilder __builder)
+    protected virtual void RenderMenuItemChildren(RenderTreeBuilder builder)
     {
         // Only parent items have children; any other item type renders nothing here.
         if (MenuItem is IParentMenuItemModel parentItemModel)
         {
             if (parentItemModel?.Children?.Any() ?? false)
             {
-                __builder.OpenElement(3, "menu-item-children");
+                builder.OpenElement(3, "menu-item-children");
                 // Stops clicks on a child from bubbling to this item's onclick, which would
                 // otherwise toggle the parent.
-                __builder.AddEventStopPropagationAttribute(4, "onclick", true);
+                builder.AddEventStopPropagationAttribute(4, "onclick", true);
                 foreach (IMenuItemModel childItemModel in parentItemModel.Children)
                 {
                     // Each child picks its own component type from its runtime model type.
-                    __builder.OpenComponent<DynamicMenuItemComponent>(5);
-                    __builder.AddComponentParameter(6, "MenuItem", (object)childItemModel);
-                    __builder.CloseComponent();
+                    builder.OpenComponent<DynamicMenuItemComponent>(5);
+                    builder.AddComponentParameter(6, "MenuItem", childItemModel);
+                    builder.CloseComponent();
                 }
-                __builder.CloseElement();
+                builder.CloseElement();
             }
         }
 
