@@ -157,8 +157,7 @@ namespace Torrivo.Web.UI.Components.Canvas
             // if browser window changes size (or on first create, etc.), we need to sync our bounding rect midway
             if (canvasModuleReference != null && _canvasInitialized)
             {
-                var rect = await canvasModuleReference.InvokeAsync<RectangleF>("getCanvasBoundingRect", _canvasReference);
-                canvasRectangle = rect;
+                canvasRectangle = await canvasModuleReference.InvokeAsync<RectangleF>("getCanvasBoundingRect", _canvasReference);
             }
         }
         #endregion
@@ -279,8 +278,7 @@ namespace Torrivo.Web.UI.Components.Canvas
 
             // The rect is refreshed on every touch start, because scrolling on touch devices moves
             // the canvas without any render.
-            var rect = await canvasModuleReference.InvokeAsync<RectangleF>("getCanvasBoundingRect", _canvasReference);
-            canvasRectangle = rect;
+            canvasRectangle = await canvasModuleReference.InvokeAsync<RectangleF>("getCanvasBoundingRect", _canvasReference);
 
             DrawPenDown(touch.ClientX, touch.ClientY);
         }
