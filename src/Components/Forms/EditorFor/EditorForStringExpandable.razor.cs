@@ -32,22 +32,22 @@ public class EditorForStringExpandable : EditorFor<string>
     [Parameter]
     public int Rows { get; set; } = 1;
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "editor-for");
-        __builder.AddAttribute(1, "class", CssClass);
-        __builder.AddAttribute(2, "type", "string-expandable");
-        __builder.AddAttribute(3, "replicated-value", replicatedValue);
-        __builder.AddAttribute(4, "torrivo-editor-for-string-expandable");
-        __builder.OpenElement(5, "textarea");
-        __builder.AddAttribute(6, "rows", Rows);
-        __builder.AddAttribute(7, "oninput", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<ChangeEventArgs>(this, OnChange));
-        __builder.AddAttribute(8, "disabled", Disabled);
-        __builder.AddAttribute(9, "placeholder", Placeholder);
-        __builder.AddAttribute(10, "torrivo-editor-for-string-expandable");
-        __builder.AddContent(11, Value);
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.OpenElement(0, "editor-for");
+        builder.AddAttribute(1, "class", CssClass);
+        builder.AddAttribute(2, "type", "string-expandable");
+        builder.AddAttribute(3, "replicated-value", replicatedValue);
+        builder.AddAttribute(4, "torrivo-editor-for-string-expandable");
+        builder.OpenElement(5, "textarea");
+        builder.AddAttribute(6, "rows", Rows);
+        builder.AddAttribute(7, "oninput", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<ChangeEventArgs>(this, OnChange));
+        builder.AddAttribute(8, "disabled", Disabled);
+        builder.AddAttribute(9, "placeholder", Placeholder);
+        builder.AddAttribute(10, "torrivo-editor-for-string-expandable");
+        builder.AddContent(11, Value);
+        builder.CloseElement();
+        builder.CloseElement();
     }
 
     private async Task OnChange(ChangeEventArgs args)

@@ -33,7 +33,7 @@ public class ValidationFor<TValue> : ComponentBase, IDisposable
     /// Renders nothing unless a field, a message store and an EditContext are all present, and
     /// shows only the first message when a field has several.
     /// </summary>
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         if (_fieldIdentifier.HasValue
             && _messageStore != null
@@ -42,13 +42,13 @@ public class ValidationFor<TValue> : ComponentBase, IDisposable
             List<string> validationMessages = EditContext.GetValidationMessages(_fieldIdentifier.Value).ToList();
             if (validationMessages.Any())
             {
-                __builder.OpenElement(0, "validation-for");
-                __builder.AddAttribute(1, "torrivo-validation-for");
-                __builder.OpenElement(2, "span");
-                __builder.AddAttribute(3, "torrivo-validation-for");
-                __builder.AddContent(4, validationMessages.First());
-                __builder.CloseElement();
-                __builder.CloseElement();
+                builder.OpenElement(0, "validation-for");
+                builder.AddAttribute(1, "torrivo-validation-for");
+                builder.OpenElement(2, "span");
+                builder.AddAttribute(3, "torrivo-validation-for");
+                builder.AddContent(4, validationMessages.First());
+                builder.CloseElement();
+                builder.CloseElement();
             }
         }
     }
