@@ -13,21 +13,21 @@ public class DisplayForBool : DisplayFor<bool>
     [Parameter]
     public BoolFieldDisplayType DisplayType { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "display-for");
-        __builder.AddAttribute(1, "type", "bool");
-        __builder.AddAttribute(2, "checked", Value);
-        __builder.AddAttribute(3, "display", DisplayType.ToString().cssformat());
-        __builder.AddAttribute(4, "torrivo-display-for-bool");
+        builder.OpenElement(0, "display-for");
+        builder.AddAttribute(1, "type", "bool");
+        builder.AddAttribute(2, "checked", Value);
+        builder.AddAttribute(3, "display", DisplayType.ToString().cssformat());
+        builder.AddAttribute(4, "torrivo-display-for-bool");
 
-        __builder.OpenElement(5, "input");
-        __builder.AddAttribute(6, "type", "checkbox");
-        __builder.AddAttribute(7, "checked", Value);
-        __builder.AddAttribute(8, "disabled", "disabled");
-        __builder.AddAttribute(9, "torrivo-display-for-bool");
-        __builder.CloseElement();
+        builder.OpenElement(5, "input");
+        builder.AddAttribute(6, "type", "checkbox");
+        builder.AddAttribute(7, "checked", Value);
+        builder.AddAttribute(8, "disabled", "disabled");
+        builder.AddAttribute(9, "torrivo-display-for-bool");
+        builder.CloseElement();
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 }

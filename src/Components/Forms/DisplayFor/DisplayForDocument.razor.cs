@@ -7,14 +7,14 @@ namespace Torrivo.Web.UI.Components.Forms.DisplayFor;
 [Authorize]
 public class DisplayForDocument : DisplayFor<DocumentSummaryModel>
 {
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "display-for");
-        __builder.AddAttribute(1, "type", "document");
-        __builder.AddAttribute(2, "torrivo-display-for-document");
-        __builder.OpenComponent<Torrivo.Web.UI.Components.Documents.DocumentPreview>(3);
-        __builder.AddComponentParameter(4, "DocumentSummary", Value);
-        __builder.CloseComponent();
-        __builder.CloseElement();
+        builder.OpenElement(0, "display-for");
+        builder.AddAttribute(1, "type", "document");
+        builder.AddAttribute(2, "torrivo-display-for-document");
+        builder.OpenComponent<Torrivo.Web.UI.Components.Documents.DocumentPreview>(3);
+        builder.AddComponentParameter(4, "DocumentSummary", Value);
+        builder.CloseComponent();
+        builder.CloseElement();
     }
 }

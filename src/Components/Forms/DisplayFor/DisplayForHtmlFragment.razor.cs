@@ -12,15 +12,15 @@ public class DisplayForHtmlFragment : DisplayFor<HtmlFragmentModel>
     private IHtmlEditorWrapper HtmlEditor { get; set; }
 
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "display-for");
-        __builder.AddAttribute(1, "type", "html-fragment");
-        __builder.OpenElement(2, "div");
-        __builder.AddAttribute(3, "class", HtmlEditor.DisplayClass);
-        __builder.AddMarkupContent(4, Value?.Body);
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.OpenElement(0, "display-for");
+        builder.AddAttribute(1, "type", "html-fragment");
+        builder.OpenElement(2, "div");
+        builder.AddAttribute(3, "class", HtmlEditor.DisplayClass);
+        builder.AddMarkupContent(4, Value?.Body);
+        builder.CloseElement();
+        builder.CloseElement();
     }
 
     protected override void OnInitialized()

@@ -23,20 +23,20 @@ public class DocumentListItem : ComponentBase
     /// </summary>
     [Parameter][EditorRequired] public DocumentSummaryModel Document { get; set; } = default!;
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "document-list-item");
-        __builder.AddAttribute(1, "torrivo-document-list-item");
-        __builder.OpenComponent<DisplayFor<DocumentSummaryModel>>(2);
-        __builder.AddComponentParameter(3, "Value", Document);
-        __builder.CloseComponent();
-        __builder.AddMarkupContent(4, "\r\n    ");
-        __builder.OpenElement(5, "button");
-        __builder.AddAttribute(6, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DeleteItem));
-        __builder.AddAttribute(7, "torrivo-document-list-item");
-        __builder.AddContent(8, "Delete");
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.OpenElement(0, "document-list-item");
+        builder.AddAttribute(1, "torrivo-document-list-item");
+        builder.OpenComponent<DisplayFor<DocumentSummaryModel>>(2);
+        builder.AddComponentParameter(3, "Value", Document);
+        builder.CloseComponent();
+        builder.AddMarkupContent(4, "\r\n    ");
+        builder.OpenElement(5, "button");
+        builder.AddAttribute(6, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, DeleteItem));
+        builder.AddAttribute(7, "torrivo-document-list-item");
+        builder.AddContent(8, "Delete");
+        builder.CloseElement();
+        builder.CloseElement();
     }
 
     /// <summary>

@@ -21,28 +21,28 @@ public class EditorForDate : EditorFor<DateTime>
     /// <summary>
     /// We map over to a nullable form of our editor
     /// </summary>
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<EditorForNullableDate>(0);
-        __builder.AddComponentParameter(1, "WithDate", WithDate);
-        __builder.AddComponentParameter(2, "WithTime", WithTime);
-        __builder.AddComponentParameter(3, "Disabled", Disabled);
-        __builder.AddComponentParameter(4, "FilterField", FilterField);
-        __builder.AddComponentParameter(5, "Value", _nullableProxy);
+        builder.OpenComponent<EditorForNullableDate>(0);
+        builder.AddComponentParameter(1, "WithDate", WithDate);
+        builder.AddComponentParameter(2, "WithTime", WithTime);
+        builder.AddComponentParameter(3, "Disabled", Disabled);
+        builder.AddComponentParameter(4, "FilterField", FilterField);
+        builder.AddComponentParameter(5, "Value", _nullableProxy);
 
         // Important!
         // We use a nullable variant here as a lambda args expression for callback / identification
         // otherwise editors within forms break due to type mismatch
         // this should be fine as we just proxy the value back to this editor in the other direction
-        __builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, (value) =>
+        builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, (value) =>
         {
             _nullableProxy = value;
         }));
         // The expression must target a DateTime? member so the inner editor's field identifier
         // type matches its own value type.
-        __builder.AddComponentParameter(7, "ValueExpression", (System.Linq.Expressions.Expression<Func<DateTime?>>)(() => _nullableProxy));
+        builder.AddComponentParameter(7, "ValueExpression", (System.Linq.Expressions.Expression<Func<DateTime?>>)(() => _nullableProxy));
 
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 
     private DateTime? _nullableProxy

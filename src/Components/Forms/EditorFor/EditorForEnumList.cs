@@ -10,18 +10,18 @@ namespace Torrivo.Web.UI.Components.Forms.EditorFor;
 [Authorize]
 public class EditorForEnumList<TEnum> : EditorFor<List<TEnum>> where TEnum : struct, Enum
 {
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "editor-for-enum-multi");
-        __builder.OpenComponent<Components.Select.DropdownMultiSelect<TEnum>>(1);
-        __builder.AddComponentParameter(2, "ChosenOptions", Value);
-        __builder.AddComponentParameter(3, "Options", GetEnumOptions());
-        __builder.AddComponentParameter(4, "ChosenOptionsChanged", EventCallback.Factory.Create<List<TEnum>>(this, (List<TEnum> opt) =>
+        builder.OpenElement(0, "editor-for-enum-multi");
+        builder.OpenComponent<Components.Select.DropdownMultiSelect<TEnum>>(1);
+        builder.AddComponentParameter(2, "ChosenOptions", Value);
+        builder.AddComponentParameter(3, "Options", GetEnumOptions());
+        builder.AddComponentParameter(4, "ChosenOptionsChanged", EventCallback.Factory.Create<List<TEnum>>(this, (List<TEnum> opt) =>
         {
             return HandleValueChanged(opt);
         }));
-        __builder.CloseComponent();
-        __builder.CloseElement();
+        builder.CloseComponent();
+        builder.CloseElement();
     }
 
     protected override void OnParametersSet()

@@ -49,17 +49,17 @@ public class EditorForHtmlFragment : EditorFor<HtmlFragmentModel>, IDisposable
         }
     }
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "editor-for");
-        __builder.AddAttribute(1, "class", CssClass);
-        __builder.AddAttribute(2, "type", "html-fragment");
-        __builder.AddAttribute(3, "torrivo-editor-for-html-fragment");
-        __builder.OpenElement(4, "div");
-        __builder.AddAttribute(5, "torrivo-editor-for-html-fragment");
-        __builder.AddElementReferenceCapture(6, __value => _editor = __value);
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.OpenElement(0, "editor-for");
+        builder.AddAttribute(1, "class", CssClass);
+        builder.AddAttribute(2, "type", "html-fragment");
+        builder.AddAttribute(3, "torrivo-editor-for-html-fragment");
+        builder.OpenElement(4, "div");
+        builder.AddAttribute(5, "torrivo-editor-for-html-fragment");
+        builder.AddElementReferenceCapture(6, element => _editor = element);
+        builder.CloseElement();
+        builder.CloseElement();
     }
 
     /// <summary>

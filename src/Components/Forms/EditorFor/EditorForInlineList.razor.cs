@@ -8,45 +8,45 @@ namespace Torrivo.Web.UI.Components.Forms.EditorFor;
 [Authorize]
 public class EditorForInlineList<TObject> : EditorFor<IList<TObject>>
 {
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "editor-for");
-        __builder.AddAttribute(1, "type", "inline-list");
-        __builder.AddAttribute(2, "torrivo-editor-for-inline-list");
-        __builder.OpenComponent<CascadingValue<EditorForInlineList<TObject>>>(3);
-        __builder.AddComponentParameter(4, "Value", this);
-        __builder.AddComponentParameter(5, "ChildContent", (RenderFragment)((__builder2) => {
+        builder.OpenElement(0, "editor-for");
+        builder.AddAttribute(1, "type", "inline-list");
+        builder.AddAttribute(2, "torrivo-editor-for-inline-list");
+        builder.OpenComponent<CascadingValue<EditorForInlineList<TObject>>>(3);
+        builder.AddComponentParameter(4, "Value", this);
+        builder.AddComponentParameter(5, "ChildContent", (RenderFragment)((childBuilder) => {
             if (Value != null)
             {
                 if (Value.Count() == 0)
                 {
-                    __builder2.AddMarkupContent(6, "<p torrivo-editor-for-inline-list>This list is empty</p>");
+                    childBuilder.AddMarkupContent(6, "<p torrivo-editor-for-inline-list>This list is empty</p>");
                 }
                 else
                 {
                     var index = 0;
                     foreach (var item in Value)
                     {
-                        __builder2.OpenComponent<InlineListItem<TObject>>(7);
-                        __builder2.AddComponentParameter(8, "Index", index);
-                        __builder2.AddComponentParameter(9, "Value", item);
-                        __builder2.CloseComponent();
+                        childBuilder.OpenComponent<InlineListItem<TObject>>(7);
+                        childBuilder.AddComponentParameter(8, "Index", index);
+                        childBuilder.AddComponentParameter(9, "Value", item);
+                        childBuilder.CloseComponent();
                         index++;
                     }
                 }
-                __builder2.OpenElement(10, "button");
-                __builder2.AddAttribute(11, "torrivo-editor-for-inline-list");
-                __builder2.OpenElement(12, "span");
-                __builder2.AddAttribute(13, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, AddItem));
-                __builder2.AddAttribute(14, "torrivo-editor-for-inline-list");
-                __builder2.AddContent(15, "Add New");
-                __builder2.CloseElement();
-                __builder2.CloseElement();
+                childBuilder.OpenElement(10, "button");
+                childBuilder.AddAttribute(11, "torrivo-editor-for-inline-list");
+                childBuilder.OpenElement(12, "span");
+                childBuilder.AddAttribute(13, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, AddItem));
+                childBuilder.AddAttribute(14, "torrivo-editor-for-inline-list");
+                childBuilder.AddContent(15, "Add New");
+                childBuilder.CloseElement();
+                childBuilder.CloseElement();
             }
         }
         ));
-        __builder.CloseComponent();
-        __builder.CloseElement();
+        builder.CloseComponent();
+        builder.CloseElement();
     }
 
     private async Task HandleItemDeleted(TObject DeletedValue)

@@ -21,23 +21,23 @@ public class EditorForNumber<TNumber> : EditorFor<TNumber>
         _cssType = (coreType ?? typeof(TNumber)).cssformat();
     }
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "editor-for");
-        __builder.AddAttribute(1, "class", CssClass);
-        __builder.AddAttribute(2, "type", _cssType);
-        __builder.AddAttribute(3, "nullable", _nullable);
-        __builder.AddAttribute(4, "torrivo-editor-for-number");
-        __builder.OpenElement(5, "input");
-        __builder.AddAttribute(6, "type", "text");
-        __builder.AddAttribute(7, "id", _inputId);
-        __builder.AddAttribute(8, "disabled", Disabled);
-        __builder.AddAttribute(9, "value", BindConverter.FormatValue(CurrentValue));
+        builder.OpenElement(0, "editor-for");
+        builder.AddAttribute(1, "class", CssClass);
+        builder.AddAttribute(2, "type", _cssType);
+        builder.AddAttribute(3, "nullable", _nullable);
+        builder.AddAttribute(4, "torrivo-editor-for-number");
+        builder.OpenElement(5, "input");
+        builder.AddAttribute(6, "type", "text");
+        builder.AddAttribute(7, "id", _inputId);
+        builder.AddAttribute(8, "disabled", Disabled);
+        builder.AddAttribute(9, "value", BindConverter.FormatValue(CurrentValue));
         // Text that cannot be parsed as TNumber is not applied, so CurrentValue stays unchanged.
-        __builder.AddAttribute(10, "onchange", EventCallback.Factory.CreateBinder<TNumber>(this, __value => CurrentValue = __value, CurrentValue));
-        __builder.SetUpdatesAttributeName("value");
-        __builder.AddAttribute(11, "torrivo-editor-for-number");
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.AddAttribute(10, "onchange", EventCallback.Factory.CreateBinder<TNumber>(this, value => CurrentValue = value, CurrentValue));
+        builder.SetUpdatesAttributeName("value");
+        builder.AddAttribute(11, "torrivo-editor-for-number");
+        builder.CloseElement();
+        builder.CloseElement();
     }
 }

@@ -19,54 +19,54 @@ public class EditorForRange<TRangeItem> : EditorFor<RangeModel<TRangeItem>>
 {
     private bool _editingRange = false;
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "editor-for");
-        __builder.AddAttribute(1, "class", CssClass);
-        __builder.AddAttribute(2, "type", "range");
-        __builder.AddAttribute(3, "range-item", typeof(TRangeItem).Name);
-        __builder.AddAttribute(4, "torrivo-editor-for-range");
-        __builder.OpenElement(5, "div");
-        __builder.AddAttribute(6, "class", "range");
-        __builder.AddAttribute(7, "torrivo-editor-for-range");
+        builder.OpenElement(0, "editor-for");
+        builder.AddAttribute(1, "class", CssClass);
+        builder.AddAttribute(2, "type", "range");
+        builder.AddAttribute(3, "range-item", typeof(TRangeItem).Name);
+        builder.AddAttribute(4, "torrivo-editor-for-range");
+        builder.OpenElement(5, "div");
+        builder.AddAttribute(6, "class", "range");
+        builder.AddAttribute(7, "torrivo-editor-for-range");
 
         if (!_editingRange)
         {
-            __builder.OpenComponent<EditorFor<TRangeItem?>>(8);
-            __builder.AddComponentParameter(9, "Value", _singleValue);
-            __builder.AddComponentParameter(10, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TRangeItem?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => _singleValue = __value, _singleValue)));
-            __builder.AddComponentParameter(11, "ValueExpression", (Expression<Func<TRangeItem?>>)(() => _singleValue));
-            __builder.CloseComponent();
+            builder.OpenComponent<EditorFor<TRangeItem?>>(8);
+            builder.AddComponentParameter(9, "Value", _singleValue);
+            builder.AddComponentParameter(10, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TRangeItem?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, value => _singleValue = value, _singleValue)));
+            builder.AddComponentParameter(11, "ValueExpression", (Expression<Func<TRangeItem?>>)(() => _singleValue));
+            builder.CloseComponent();
         }
         else
         {
-            __builder.OpenComponent<EditorFor<TRangeItem?>>(12);
-            __builder.AddComponentParameter(13, "Value", _rangeFrom);
-            __builder.AddComponentParameter(14, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TRangeItem?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => _rangeFrom = __value, _rangeFrom)));
-            __builder.AddComponentParameter(15, "ValueExpression", (Expression<Func<TRangeItem?>>)(() => _rangeFrom));
-            __builder.CloseComponent();
-            __builder.AddMarkupContent(16, "\r\n            ");
-            __builder.AddMarkupContent(17, "<span torrivo-editor-for-range>To</span>\r\n            ");
-            __builder.OpenComponent<EditorFor<TRangeItem?>>(18);
-            __builder.AddComponentParameter(19, "Value", _rangeTo);
-            __builder.AddComponentParameter(20, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TRangeItem?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => _rangeTo = __value, _rangeTo)));
-            __builder.AddComponentParameter(21, "ValueExpression", (Expression<Func<TRangeItem?>>)(() => _rangeTo));
-            __builder.CloseComponent();
+            builder.OpenComponent<EditorFor<TRangeItem?>>(12);
+            builder.AddComponentParameter(13, "Value", _rangeFrom);
+            builder.AddComponentParameter(14, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TRangeItem?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, value => _rangeFrom = value, _rangeFrom)));
+            builder.AddComponentParameter(15, "ValueExpression", (Expression<Func<TRangeItem?>>)(() => _rangeFrom));
+            builder.CloseComponent();
+            builder.AddMarkupContent(16, "\r\n            ");
+            builder.AddMarkupContent(17, "<span torrivo-editor-for-range>To</span>\r\n            ");
+            builder.OpenComponent<EditorFor<TRangeItem?>>(18);
+            builder.AddComponentParameter(19, "Value", _rangeTo);
+            builder.AddComponentParameter(20, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TRangeItem?>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, value => _rangeTo = value, _rangeTo)));
+            builder.AddComponentParameter(21, "ValueExpression", (Expression<Func<TRangeItem?>>)(() => _rangeTo));
+            builder.CloseComponent();
         }
-        __builder.CloseElement();
-        __builder.AddMarkupContent(22, "\r\n    ");
-        __builder.OpenComponent<FormField>(23);
-        __builder.AddComponentParameter(24, "Label", "Use Range");
-        __builder.AddAttribute(25, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-            __builder2.OpenComponent<EditorForBool>(26);
-            __builder2.AddComponentParameter(27, "DisplayType", BoolFieldDisplayType.Toggle);
-            __builder2.AddComponentParameter(28, "Value", _editingRange);
-            __builder2.AddComponentParameter(29, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, SetEditingRange));
-            __builder2.CloseComponent();
+        builder.CloseElement();
+        builder.AddMarkupContent(22, "\r\n    ");
+        builder.OpenComponent<FormField>(23);
+        builder.AddComponentParameter(24, "Label", "Use Range");
+        builder.AddAttribute(25, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((childBuilder) => {
+            childBuilder.OpenComponent<EditorForBool>(26);
+            childBuilder.AddComponentParameter(27, "DisplayType", BoolFieldDisplayType.Toggle);
+            childBuilder.AddComponentParameter(28, "Value", _editingRange);
+            childBuilder.AddComponentParameter(29, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, SetEditingRange));
+            childBuilder.CloseComponent();
         }
         ));
-        __builder.CloseComponent();
-        __builder.CloseElement();
+        builder.CloseComponent();
+        builder.CloseElement();
     }
 
     protected override void OnParametersSet()

@@ -22,22 +22,22 @@ public class EditorForString : EditorFor<string>
 
     private string _promptText = default!;
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "editor-for-string");
-        __builder.AddAttribute(1, "class", CssClass);
-        __builder.OpenElement(2, "input");
+        builder.OpenElement(0, "editor-for-string");
+        builder.AddAttribute(1, "class", CssClass);
+        builder.OpenElement(2, "input");
         // A null InputType falls back to a plain text input; "password" and similar are passed
         // through as given.
-        __builder.AddAttribute(3, "type", InputType ?? "text");
-        __builder.AddAttribute(4, "id", _inputId);
-        __builder.AddAttribute(5, "placeholder", _promptText);
-        __builder.AddAttribute(6, "disabled", Disabled);
-        __builder.AddAttribute(7, "value", BindConverter.FormatValue(CurrentValue));
-        __builder.AddAttribute(8, "onchange", EventCallback.Factory.CreateBinder<string>(this, __value => CurrentValue = __value, CurrentValue));
-        __builder.SetUpdatesAttributeName("value");
-        __builder.CloseElement();
-        __builder.CloseElement();
+        builder.AddAttribute(3, "type", InputType ?? "text");
+        builder.AddAttribute(4, "id", _inputId);
+        builder.AddAttribute(5, "placeholder", _promptText);
+        builder.AddAttribute(6, "disabled", Disabled);
+        builder.AddAttribute(7, "value", BindConverter.FormatValue(CurrentValue));
+        builder.AddAttribute(8, "onchange", EventCallback.Factory.CreateBinder<string>(this, value => CurrentValue = value, CurrentValue));
+        builder.SetUpdatesAttributeName("value");
+        builder.CloseElement();
+        builder.CloseElement();
     }
     protected override void OnParametersSet()
     {

@@ -10,32 +10,32 @@ namespace Torrivo.Web.UI.Components.Forms.EditorFor;
 [Authorize]
 public class EditorForTag : EditorFor<TagModel>
 {
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "editor-for");
-        __builder.AddAttribute(1, "class", CssClass);
-        __builder.AddAttribute(2, "type", "tag");
-            __builder.OpenComponent<FormFieldFor<string>>(3);
-            __builder.AddComponentParameter(4, "Label", "Name");
-            __builder.AddComponentParameter(5, "Value", nameProxy );
-            __builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<string>(this, __value => nameProxy = __value));
-            __builder.AddComponentParameter(7, "ValueExpression", (System.Linq.Expressions.Expression<Func<string>>)(() => nameProxy));
-            __builder.CloseComponent();
+        builder.OpenElement(0, "editor-for");
+        builder.AddAttribute(1, "class", CssClass);
+        builder.AddAttribute(2, "type", "tag");
+            builder.OpenComponent<FormFieldFor<string>>(3);
+            builder.AddComponentParameter(4, "Label", "Name");
+            builder.AddComponentParameter(5, "Value", nameProxy );
+            builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<string>(this, value => nameProxy = value));
+            builder.AddComponentParameter(7, "ValueExpression", (System.Linq.Expressions.Expression<Func<string>>)(() => nameProxy));
+            builder.CloseComponent();
 
-            __builder.AddMarkupContent(8, "\r\n\r\n    ");
-            __builder.OpenComponent<FormField>(9);
-            __builder.AddComponentParameter(10, "Label", "Tag Colour");
-            __builder.AddAttribute(11, "ChildContent", (RenderFragment)((__builder2) => {
-                __builder2.OpenElement(12, "input");
-                __builder2.AddAttribute(13, "type", "color");
-                __builder2.AddAttribute(14, "value",BindConverter.FormatValue( colourProxy ));
-                __builder2.AddAttribute(15, "onchange", EventCallback.Factory.CreateBinder<string>(this, __value => colourProxy = __value, colourProxy));
-                __builder2.SetUpdatesAttributeName("value");
-                __builder2.CloseElement();
+            builder.AddMarkupContent(8, "\r\n\r\n    ");
+            builder.OpenComponent<FormField>(9);
+            builder.AddComponentParameter(10, "Label", "Tag Colour");
+            builder.AddAttribute(11, "ChildContent", (RenderFragment)((childBuilder) => {
+                childBuilder.OpenElement(12, "input");
+                childBuilder.AddAttribute(13, "type", "color");
+                childBuilder.AddAttribute(14, "value",BindConverter.FormatValue( colourProxy ));
+                childBuilder.AddAttribute(15, "onchange", EventCallback.Factory.CreateBinder<string>(this, value => colourProxy = value, colourProxy));
+                childBuilder.SetUpdatesAttributeName("value");
+                childBuilder.CloseElement();
             }
             ));
-            __builder.CloseComponent();
-        __builder.CloseElement();
+            builder.CloseComponent();
+        builder.CloseElement();
     }
 
     /// <summary>

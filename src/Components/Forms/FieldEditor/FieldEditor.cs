@@ -21,27 +21,27 @@ public class FieldEditor : ComponentBase
     /// ChildContent replaces both generated parts, so a consumer supplying it gets neither the
     /// input nor the validator.
     /// </summary>
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         //Just in case consumers of FieldEditor decide to define the content themselves
-        __builder.OpenElement(0, "field-editor");
+        builder.OpenElement(0, "field-editor");
         if (ChildContent != null)
         {
-            __builder.AddContent(1, ChildContent);
+            builder.AddContent(1, ChildContent);
         }
         else
         {
             if (InputContent != null)
             {
-                __builder.AddContent(2, InputContent);
+                builder.AddContent(2, InputContent);
             }
 
             if (ValidatorContent != null)
             {
-                __builder.AddContent(3, ValidatorContent);
+                builder.AddContent(3, ValidatorContent);
             }
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 }

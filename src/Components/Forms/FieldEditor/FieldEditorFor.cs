@@ -97,23 +97,23 @@ public class FieldEditorFor<TField> : ComponentBase
         return returnMetadata;
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<FieldEditor>(0);
-        __builder.AddAttribute(1, "InputContent", (RenderFragment)(__builder2 =>
+        builder.OpenComponent<FieldEditor>(0);
+        builder.AddAttribute(1, "InputContent", (RenderFragment)(inputBuilder =>
         {
-            __builder2.OpenComponent<DynamicComponent>(2);
-            __builder2.AddComponentParameter(3, "Type", editorMetadata.ComponentType);
-            __builder2.AddComponentParameter(4, "Parameters", editorMetadata.ComponentParameters);
-            __builder2.CloseComponent();
+            inputBuilder.OpenComponent<DynamicComponent>(2);
+            inputBuilder.AddComponentParameter(3, "Type", editorMetadata.ComponentType);
+            inputBuilder.AddComponentParameter(4, "Parameters", editorMetadata.ComponentParameters);
+            inputBuilder.CloseComponent();
         }));
-        __builder.AddAttribute(5, "ValidatorContent", (RenderFragment)(__builder2 =>
+        builder.AddAttribute(5, "ValidatorContent", (RenderFragment)(validatorBuilder =>
         {
-            __builder2.OpenComponent<DynamicComponent>(6);
-            __builder2.AddComponentParameter(7, "Type", validatorMetadata.ComponentType);
-            __builder2.AddComponentParameter(8, "Parameters", validatorMetadata.ComponentParameters);
-            __builder2.CloseComponent();
+            validatorBuilder.OpenComponent<DynamicComponent>(6);
+            validatorBuilder.AddComponentParameter(7, "Type", validatorMetadata.ComponentType);
+            validatorBuilder.AddComponentParameter(8, "Parameters", validatorMetadata.ComponentParameters);
+            validatorBuilder.CloseComponent();
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 }

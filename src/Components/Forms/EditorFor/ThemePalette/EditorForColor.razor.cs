@@ -17,14 +17,14 @@ public class EditorForColor : EditorFor<string>
     [Microsoft.AspNetCore.Components.Inject]
     private IColorPaletteProvider _colorPaletteProvider { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "theme-palette");
-        __builder.AddAttribute(1, "torrivo-editor-for-color");
+        builder.OpenElement(0, "theme-palette");
+        builder.AddAttribute(1, "torrivo-editor-for-color");
         if (themePalette == null)
         {
-            __builder.OpenComponent<LoadingSpinner>(2);
-            __builder.CloseComponent();
+            builder.OpenComponent<LoadingSpinner>(2);
+            builder.CloseComponent();
         }
         else
         {
@@ -32,16 +32,16 @@ public class EditorForColor : EditorFor<string>
             {
                 var thisColor = themeSwatch;
                 var isSelected = thisColor.WebCode == Value;
-                __builder.OpenElement(3, "swatch");
-                __builder.AddAttribute(4, "style", "background: " + themeSwatch.WebCode + ";");
-                __builder.AddAttribute(5, "title", themeSwatch.Name);
-                __builder.AddAttribute(6, "selected", isSelected);
-                __builder.AddAttribute(7, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => SelectColor(thisColor)));
-                __builder.AddAttribute(8, "torrivo-editor-for-color");
-                __builder.CloseElement();
+                builder.OpenElement(3, "swatch");
+                builder.AddAttribute(4, "style", "background: " + themeSwatch.WebCode + ";");
+                builder.AddAttribute(5, "title", themeSwatch.Name);
+                builder.AddAttribute(6, "selected", isSelected);
+                builder.AddAttribute(7, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => SelectColor(thisColor)));
+                builder.AddAttribute(8, "torrivo-editor-for-color");
+                builder.CloseElement();
             }
         }
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 
     protected override async Task OnInitializedAsync()

@@ -17,14 +17,14 @@ public class EditorForIcon : EditorFor<string>
     [Microsoft.AspNetCore.Components.Inject]
     private IIconPaletteProvider _themePaletteProvider { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "icon-palette");
-        __builder.AddAttribute(1, "torrivo-editor-for-icon");
+        builder.OpenElement(0, "icon-palette");
+        builder.AddAttribute(1, "torrivo-editor-for-icon");
         if(themePalette == null)
         {
-            __builder.OpenComponent<LoadingSpinner>(2);
-            __builder.CloseComponent();
+            builder.OpenComponent<LoadingSpinner>(2);
+            builder.CloseComponent();
         }
         else
         {
@@ -32,16 +32,16 @@ public class EditorForIcon : EditorFor<string>
             {
                 var thisIcon = icon;
                 var isSelected = thisIcon.ClassName == Value;
-                __builder.OpenElement(3, "icon");
-                __builder.AddAttribute(4, "class", thisIcon.ClassName);
-                __builder.AddAttribute(5, "selected", isSelected);
-                __builder.AddAttribute(6, "title", icon.Name);
-                __builder.AddAttribute(7, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => SelectIcon(thisIcon)));
-                __builder.AddAttribute(8, "torrivo-editor-for-icon");
-                __builder.CloseElement();
+                builder.OpenElement(3, "icon");
+                builder.AddAttribute(4, "class", thisIcon.ClassName);
+                builder.AddAttribute(5, "selected", isSelected);
+                builder.AddAttribute(6, "title", icon.Name);
+                builder.AddAttribute(7, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => SelectIcon(thisIcon)));
+                builder.AddAttribute(8, "torrivo-editor-for-icon");
+                builder.CloseElement();
             }
         }
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 
     protected override async Task OnInitializedAsync()
