@@ -125,7 +125,7 @@ public class FormFieldFor<TField> : ComponentBase
             {
                 childBuilder.OpenComponent<DynamicComponent>(6);
                 childBuilder.AddComponentParameter(7, "Type", displayMetadata.ComponentType);
-                childBuilder.AddComponentParameter(8, "Parameters", (IDictionary<string, object>?)displayMetadata.ComponentParameters);
+                childBuilder.AddComponentParameter(8, "Parameters", displayMetadata.ComponentParameters);
                 childBuilder.CloseComponent();
                 return;
             }

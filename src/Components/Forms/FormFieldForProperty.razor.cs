@@ -74,7 +74,7 @@ public class FormFieldForProperty : ComponentBase
         formFieldForParameters["Value"] = Property.GetValue(Owner);
         builder.OpenComponent<DynamicComponent>(0);
         builder.AddComponentParameter(1, "Type", formFieldForType);
-        builder.AddComponentParameter(2, "Parameters", (IDictionary<string, object>)formFieldForParameters!);
+        builder.AddComponentParameter(2, "Parameters", formFieldForParameters);
         builder.CloseComponent();
     }
 

@@ -22,15 +22,15 @@ public class EditorContext<TObject> : ComponentBase, IDisposable where TObject :
     private TObject _object = default!;
     private EditContext _objectEditContext = default!;
 
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<CascadingValue<EditContext>>(0);
-        __builder.AddComponentParameter(1, "Value", _objectEditContext);
-        __builder.AddComponentParameter(2, "ChildContent", (RenderFragment)((__builder2) => {
-            __builder2.AddContent(3, ChildContent(_objectEditContext));
+        builder.OpenComponent<CascadingValue<EditContext>>(0);
+        builder.AddComponentParameter(1, "Value", _objectEditContext);
+        builder.AddComponentParameter(2, "ChildContent", (RenderFragment)((childBuilder) => {
+            childBuilder.AddContent(3, ChildContent(_objectEditContext));
         }
         ));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 
     protected override void OnInitialized()
@@ -38,7 +38,7 @@ public class EditorContext<TObject> : ComponentBase, IDisposable where TObject :
         _object = Value;
         // The context is created once, so the Value reference must stay fixed; OnParametersSet
         // enforces that.
-        _objectEditContext = new EditContext((object)_object);
+        _objectEditContext = new EditContext(_object);
 
         _objectEditContext.OnFieldChanged += HandleOnFieldChanged;
         _objectEditContext.OnValidationStateChanged += HandleOnValidationStateChanged;

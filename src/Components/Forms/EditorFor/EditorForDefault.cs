@@ -20,32 +20,32 @@ public class EditorForDefault<TObject> : EditorFor<TObject>
     /// Generally assumes TObject is a Class or struct (that is not primitive). We search for properties with the [Display] annotation.
     /// Everything else is ignored. If you want full behaviour, use custom EditorForTemplate.
     /// </summary>
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
         var type = typeof(TObject);
-        var ilist = type.IsAssignableTo(typeof(IList));
+        var isList = type.IsAssignableTo(typeof(IList));
 
-        __builder.OpenElement(0, "editor-for");
-        __builder.AddAttribute(1, "class", CssClass);
-        __builder.AddAttribute(2, "type", type.cssformat());
-        __builder.AddAttribute(3, "default", true);
+        builder.OpenElement(0, "editor-for");
+        builder.AddAttribute(1, "class", CssClass);
+        builder.AddAttribute(2, "type", type.cssformat());
+        builder.AddAttribute(3, "default", true);
 
         if (type.IsEnumOrNullableEnum())
         {
-            __builder.OpenComponent<EditorForEnum<TObject>>(4);
-            __builder.AddComponentParameter(5, "Value", (object)Value);
-            __builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<TObject>(this, v =>
+            builder.OpenComponent<EditorForEnum<TObject>>(4);
+            builder.AddComponentParameter(5, "Value", Value);
+            builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<TObject>(this, v =>
             {
                 return HandleValueChanged(v);
             }));
-            __builder.CloseComponent();
+            builder.CloseComponent();
         }
-        else if (ilist && Value != null) // Custom control for inline IList / IEnumerable<T>
+        else if (isList && Value != null) // Custom control for inline IList / IEnumerable<T>
         {
-            __builder.OpenComponent<DynamicComponent>(7);
-            __builder.AddComponentParameter(8, "Type", GetInlineListComponentType());
-            __builder.AddComponentParameter(9, "Parameters", GetInlineListParameters());
-            __builder.CloseComponent();
+            builder.OpenComponent<DynamicComponent>(7);
+            builder.AddComponentParameter(8, "Type", GetInlineListComponentType());
+            builder.AddComponentParameter(9, "Parameters", GetInlineListParameters());
+            builder.CloseComponent();
         }
         else if (typeof(TObject).IsClass) // We can potentially iterate the object if it is a class type => search its properties
         {
@@ -54,24 +54,24 @@ public class EditorForDefault<TObject> : EditorFor<TObject>
             var properties = ModelPropertyDisplayProvider.GetDisplayProperties();
             foreach (var p in properties)
             {
-                __builder.OpenComponent<FormFieldForProperty>(10);
-                __builder.AddComponentParameter(11, "Reciever", this);
-                __builder.AddComponentParameter(12, "Owner", Value);
-                __builder.AddComponentParameter(13, "Property", p);
-                __builder.AddComponentParameter(14, "Disabled", Disabled);
-                __builder.CloseComponent();
+                builder.OpenComponent<FormFieldForProperty>(10);
+                builder.AddComponentParameter(11, "Reciever", this);
+                builder.AddComponentParameter(12, "Owner", Value);
+                builder.AddComponentParameter(13, "Property", p);
+                builder.AddComponentParameter(14, "Disabled", Disabled);
+                builder.CloseComponent();
             }
         }
         else
         {
-            __builder.OpenElement(15, "span");
-            __builder.AddContent(16, "Cannot create default behaviour for 'EditorFor{");
-            __builder.AddContent(17, typeof(TObject));
-            __builder.AddContent(18, "}'");
-            __builder.CloseElement();
+            builder.OpenElement(15, "span");
+            builder.AddContent(16, "Cannot create default behaviour for 'EditorFor{");
+            builder.AddContent(17, typeof(TObject));
+            builder.AddContent(18, "}'");
+            builder.CloseElement();
         }
 
-        __builder.CloseElement();
+        builder.CloseElement();
     }
 
     protected override void OnInitialized()

@@ -17,24 +17,24 @@ public class InlineListItem<TObject> : ComponentBase
     [Parameter]
     public TObject Value { get; set; }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         if (Value != null)
         {
-            __builder.OpenElement(0, "inline-list-item");
-            __builder.AddAttribute(1, "torrivo-inline-list-item");
-            __builder.OpenElement(2, "button");
-            __builder.AddAttribute(3, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, _Delete));
-            __builder.AddAttribute(4, "torrivo-inline-list-item");
-            __builder.AddContent(5, "Delete");
-            __builder.CloseElement();
-            __builder.AddMarkupContent(6, "\r\n\t\t");
-            __builder.OpenComponent<EditorFor<TObject>>(7);
-            __builder.AddComponentParameter(8, "Value", Value);
-            __builder.AddComponentParameter(9, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TObject>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, __value => _parentEditor.Value[Index] = Value = __value, Value)));
-            __builder.AddComponentParameter(10, "ValueExpression", (Expression<Func<TObject>>)(() => Value));
-            __builder.CloseComponent();
-            __builder.CloseElement();
+            builder.OpenElement(0, "inline-list-item");
+            builder.AddAttribute(1, "torrivo-inline-list-item");
+            builder.OpenElement(2, "button");
+            builder.AddAttribute(3, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, Delete));
+            builder.AddAttribute(4, "torrivo-inline-list-item");
+            builder.AddContent(5, "Delete");
+            builder.CloseElement();
+            builder.AddMarkupContent(6, "\r\n\t\t");
+            builder.OpenComponent<EditorFor<TObject>>(7);
+            builder.AddComponentParameter(8, "Value", Value);
+            builder.AddComponentParameter(9, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<TObject>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, value => _parentEditor.Value[Index] = Value = value, Value)));
+            builder.AddComponentParameter(10, "ValueExpression", (Expression<Func<TObject>>)(() => Value));
+            builder.CloseComponent();
+            builder.CloseElement();
         }
 
     }
@@ -44,7 +44,7 @@ public class InlineListItem<TObject> : ComponentBase
         base.OnParametersSet();
     }
 
-    private Task _Delete()
+    private Task Delete()
     {
         return _parentEditor.DeleteItem(Index);
     } 
