@@ -11,7 +11,7 @@ namespace Torrivo.Web.UI.Services.Addresses
     /// <summary>
     /// Wires up address lookup and the country and state pickers; all of them are transient.
     /// </summary>
-    public class ServiceRegsitry : IServiceRegistry
+    public class ServiceRegistry : IServiceRegistry
     {
         public void ConfigureContainer(IServiceCollection services, IConfiguration configuration)
         {
