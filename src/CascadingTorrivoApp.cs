@@ -39,20 +39,20 @@ public class CascadingTorrivoApp : ComponentBase
 		}
 	}
 
-	protected override void BuildRenderTree(RenderTreeBuilder __builder)
+	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{
 		// DialogOutlet sits beside the modal cascade, so dialogs render outside the routed
 		// content.
-		__builder.OpenComponent<DialogOutlet>(0);
-		__builder.CloseComponent();
-		__builder.AddMarkupContent(1, "\r\n");
-		__builder.OpenComponent<CascadingBlazoredModal>(2);
-		__builder.AddAttribute(3, "ChildContent", (RenderFragment)((__builder2) => {
+		builder.OpenComponent<DialogOutlet>(0);
+		builder.CloseComponent();
+		builder.AddMarkupContent(1, "\r\n");
+		builder.OpenComponent<CascadingBlazoredModal>(2);
+		builder.AddAttribute(3, "ChildContent", (RenderFragment)((childBuilder) => {
 			// The child receives the injected config, which TorrivoApp uses to choose between auth
 			// and non-auth routing.
-			__builder2.AddContent(4, ChildContent.Invoke(this.Config));
+			childBuilder.AddContent(4, ChildContent.Invoke(this.Config));
 		}
 		));
-		__builder.CloseComponent();
+		builder.CloseComponent();
 	}
 }

@@ -25,74 +25,74 @@ public class TorrivoApp : ComponentBase
 	/// Sequence numbers are fixed per source position; keep them unique and stable, or the renderer
 	/// diffs frames wrongly.
 	/// </summary>
-	protected override void BuildRenderTree(RenderTreeBuilder __builder)
+	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{
-		__builder.OpenComponent<CascadingTorrivoApp>(0);
-		__builder.AddAttribute(1, "ChildContent", (RenderFragment<UIGlobalConfig>)((config) => (__builder2) => {
+		builder.OpenComponent<CascadingTorrivoApp>(0);
+		builder.AddAttribute(1, "ChildContent", (RenderFragment<UIGlobalConfig>)((config) => (appBuilder) => {
 			// With auth disabled a plain RouteView is used, so no authentication state is cascaded
 			// and RedirectToLogin is never reached.
 			if (!config.EnableAuth)
 			{
-				__builder2.OpenComponent<Router>(2);
+				appBuilder.OpenComponent<Router>(2);
 				// This branch reads AppAssembly from the injected config while the auth branch
 				// reads it from the cascaded parameter; both come from UIGlobalConfig.
-				__builder2.AddComponentParameter(3, "AppAssembly", _config.AppAssembly);
-				__builder2.AddComponentParameter(4, "PreferExactMatches", (bool)(true));
-				__builder2.AddComponentParameter(5, "AdditionalAssemblies", config.AdditionalAssemblies);
-				__builder2.AddAttribute(6, "Found", (RenderFragment<RouteData>)((routeData) => (__builder3) => {
-					__builder3.OpenComponent<RouteView>(7);
-					__builder3.AddComponentParameter(8, "RouteData", routeData);
-					__builder3.AddComponentParameter(9, "DefaultLayout", config.LayoutType);
-					__builder3.CloseComponent();
+				appBuilder.AddComponentParameter(3, "AppAssembly", _config.AppAssembly);
+				appBuilder.AddComponentParameter(4, "PreferExactMatches", true);
+				appBuilder.AddComponentParameter(5, "AdditionalAssemblies", config.AdditionalAssemblies);
+				appBuilder.AddAttribute(6, "Found", (RenderFragment<RouteData>)((routeData) => (routeBuilder) => {
+					routeBuilder.OpenComponent<RouteView>(7);
+					routeBuilder.AddComponentParameter(8, "RouteData", routeData);
+					routeBuilder.AddComponentParameter(9, "DefaultLayout", config.LayoutType);
+					routeBuilder.CloseComponent();
 				}
 				));
-				__builder2.AddAttribute(10, "NotFound", (RenderFragment)((__builder3) => {
-					__builder3.OpenComponent<NotFoundHandler>(11);
-					__builder3.CloseComponent();
+				appBuilder.AddAttribute(10, "NotFound", (RenderFragment)((notFoundBuilder) => {
+					notFoundBuilder.OpenComponent<NotFoundHandler>(11);
+					notFoundBuilder.CloseComponent();
 				}
 				));
-				__builder2.CloseComponent();
+				appBuilder.CloseComponent();
 				// Return keeps the auth-wrapped router below from also rendering.
 				return;
 			}
 			// CascadingAuthenticationState must wrap the Router so AuthorizeRouteView can read the
 			// user's authentication state.
-			__builder2.OpenComponent<CascadingAuthenticationState>(12);
-			__builder2.AddAttribute(13, "ChildContent", (RenderFragment)((__builder3) => {
-				__builder3.OpenComponent<Router>(14);
-				__builder3.AddComponentParameter(15, "AppAssembly", config.AppAssembly);
-				__builder3.AddComponentParameter(16, "PreferExactMatches", (bool)(true));
-				__builder3.AddComponentParameter(17, "AdditionalAssemblies", config.AdditionalAssemblies);
-				__builder3.AddAttribute(18, "Found", (RenderFragment<RouteData>)((routeData) => (__builder4) => {
-					__builder4.OpenComponent<AuthorizeRouteView>(19);
-					__builder4.AddComponentParameter(20, "RouteData", routeData);
-					__builder4.AddComponentParameter(21, "DefaultLayout", config.LayoutType);
+			appBuilder.OpenComponent<CascadingAuthenticationState>(12);
+			appBuilder.AddAttribute(13, "ChildContent", (RenderFragment)((authStateBuilder) => {
+				authStateBuilder.OpenComponent<Router>(14);
+				authStateBuilder.AddComponentParameter(15, "AppAssembly", config.AppAssembly);
+				authStateBuilder.AddComponentParameter(16, "PreferExactMatches", true);
+				authStateBuilder.AddComponentParameter(17, "AdditionalAssemblies", config.AdditionalAssemblies);
+				authStateBuilder.AddAttribute(18, "Found", (RenderFragment<RouteData>)((routeData) => (routeBuilder) => {
+					routeBuilder.OpenComponent<AuthorizeRouteView>(19);
+					routeBuilder.AddComponentParameter(20, "RouteData", routeData);
+					routeBuilder.AddComponentParameter(21, "DefaultLayout", config.LayoutType);
 					// Unauthorised users are sent to login instead of seeing the page.
-					__builder4.AddAttribute(22, "NotAuthorized", (RenderFragment<AuthenticationState>)((context) => (__builder5) => {
-						__builder5.OpenComponent<RedirectToLogin>(23);
-						__builder5.CloseComponent();
+					routeBuilder.AddAttribute(22, "NotAuthorized", (RenderFragment<AuthenticationState>)((context) => (notAuthorizedBuilder) => {
+						notAuthorizedBuilder.OpenComponent<RedirectToLogin>(23);
+						notAuthorizedBuilder.CloseComponent();
 					}
 					));
 					// Shown while the authorisation check is still pending.
-					__builder4.AddAttribute(24, "Authorizing", (RenderFragment)((__builder5) => {
-						__builder5.OpenComponent<PageLoader>(25);
-						__builder5.CloseComponent();
+					routeBuilder.AddAttribute(24, "Authorizing", (RenderFragment)((authorizingBuilder) => {
+						authorizingBuilder.OpenComponent<PageLoader>(25);
+						authorizingBuilder.CloseComponent();
 					}
 					));
-					__builder4.CloseComponent();
+					routeBuilder.CloseComponent();
 				}
 				));
-				__builder3.AddAttribute(26, "NotFound", (RenderFragment)((__builder4) => {
-					__builder4.OpenComponent<NotFoundHandler>(27);
-					__builder4.CloseComponent();
+				authStateBuilder.AddAttribute(26, "NotFound", (RenderFragment)((notFoundBuilder) => {
+					notFoundBuilder.OpenComponent<NotFoundHandler>(27);
+					notFoundBuilder.CloseComponent();
 				}
 				));
-				__builder3.CloseComponent();
+				authStateBuilder.CloseComponent();
 			}
 			));
-			__builder2.CloseComponent();
+			appBuilder.CloseComponent();
 		}
 		));
-		__builder.CloseComponent();
+		builder.CloseComponent();
 	}
 }

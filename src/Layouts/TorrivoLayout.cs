@@ -36,58 +36,58 @@ public class TorrivoLayout : LayoutComponentBase, IDisposable
 	/// </summary>
 	public bool _mobileMenuHidden { get; set; } = true;
 
-	protected override void BuildRenderTree(RenderTreeBuilder __builder)
+	protected override void BuildRenderTree(RenderTreeBuilder builder)
 	{
-		__builder.OpenElement(0, "div");
-		__builder.AddAttribute(1, "class", "page");
-		__builder.AddAttribute(2, "torrivo-torrivo-layout");
-		__builder.OpenElement(3, "header");
-		__builder.AddAttribute(4, "torrivo-torrivo-layout");
-		__builder.OpenElement(5, "button");
-		__builder.AddAttribute(6, "class", "inline menu-toggle");
+		builder.OpenElement(0, "div");
+		builder.AddAttribute(1, "class", "page");
+		builder.AddAttribute(2, "torrivo-torrivo-layout");
+		builder.OpenElement(3, "header");
+		builder.AddAttribute(4, "torrivo-torrivo-layout");
+		builder.OpenElement(5, "button");
+		builder.AddAttribute(6, "class", "inline menu-toggle");
 		// Flips the mobile menu between shown and hidden.
-		__builder.AddAttribute(7, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ToggleMenu));
-		__builder.AddAttribute(8, "aria-label", "hide menu");
-		__builder.AddAttribute(9, "torrivo-torrivo-layout");
-		__builder.CloseElement();
-		__builder.AddMarkupContent(10, "\r\n\t\t");
-		__builder.OpenElement(11, "img");
-		__builder.AddAttribute(12, "class", "logo");
-		__builder.AddAttribute(13, "src", logoSrc);
-		__builder.AddAttribute(14, "torrivo-torrivo-layout");
-		__builder.CloseElement();
-		__builder.AddMarkupContent(15, "\r\n\r\n\t\t");
-		__builder.OpenComponent<SectionOutlet>(16);
+		builder.AddAttribute(7, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ToggleMenu));
+		builder.AddAttribute(8, "aria-label", "hide menu");
+		builder.AddAttribute(9, "torrivo-torrivo-layout");
+		builder.CloseElement();
+		builder.AddMarkupContent(10, "\r\n\t\t");
+		builder.OpenElement(11, "img");
+		builder.AddAttribute(12, "class", "logo");
+		builder.AddAttribute(13, "src", logoSrc);
+		builder.AddAttribute(14, "torrivo-torrivo-layout");
+		builder.CloseElement();
+		builder.AddMarkupContent(15, "\r\n\r\n\t\t");
+		builder.OpenComponent<SectionOutlet>(16);
 		// Pages can replace the header section; without that, the account widget is shown only
 		// when auth is enabled.
-		__builder.AddComponentParameter(17, "Name", "header");
-		__builder.AddAttribute(18, "ChildContent", (RenderFragment)((__builder2) => {
+		builder.AddComponentParameter(17, "Name", "header");
+		builder.AddAttribute(18, "ChildContent", (RenderFragment)((headerBuilder) => {
 			if (_config.EnableAuth)
 			{
-				__builder2.OpenComponent<AccountWidget>(19);
-				__builder2.CloseComponent();
+				headerBuilder.OpenComponent<AccountWidget>(19);
+				headerBuilder.CloseComponent();
 			}
 		}
 		));
-		__builder.CloseComponent();
-		__builder.CloseElement();
-		__builder.AddMarkupContent(20, "\r\n\r\n\t");
-		__builder.OpenElement(21, "main-menu-container");
+		builder.CloseComponent();
+		builder.CloseElement();
+		builder.AddMarkupContent(20, "\r\n\r\n\t");
+		builder.OpenElement(21, "main-menu-container");
 		// Clicking anywhere in the menu container, such as a menu link, collapses the mobile menu.
-		__builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _mobileMenuHidden = true; }));
+		builder.AddAttribute(22, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { _mobileMenuHidden = true; }));
 		// Rendered as "True" or "False" from bool.ToString, so any CSS matching this attribute
 		// must use that casing.
-		__builder.AddAttribute(23, "mobile-hidden", _mobileMenuHidden.ToString());
-		__builder.AddAttribute(24, "torrivo-torrivo-layout");
-		__builder.OpenComponent<MainMenu>(25);
-		__builder.CloseComponent();
-		__builder.CloseElement();
-		__builder.AddMarkupContent(26, "\r\n\r\n\t");
-		__builder.OpenElement(27, "main");
-		__builder.AddAttribute(28, "torrivo-torrivo-layout");
-		__builder.AddContent(29, Body);
-		__builder.CloseElement();
-		__builder.CloseElement();
+		builder.AddAttribute(23, "mobile-hidden", _mobileMenuHidden.ToString());
+		builder.AddAttribute(24, "torrivo-torrivo-layout");
+		builder.OpenComponent<MainMenu>(25);
+		builder.CloseComponent();
+		builder.CloseElement();
+		builder.AddMarkupContent(26, "\r\n\r\n\t");
+		builder.OpenElement(27, "main");
+		builder.AddAttribute(28, "torrivo-torrivo-layout");
+		builder.AddContent(29, Body);
+		builder.CloseElement();
+		builder.CloseElement();
 	}
 
 	/// <summary>
