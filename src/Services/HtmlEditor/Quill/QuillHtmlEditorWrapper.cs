@@ -29,8 +29,8 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
         QuillOptions quillOptions = new() { };
 
         QuillModuleOptions moduleOptions = new QuillModuleOptions();
-        QuillToolbarOptions test = new QuillToolbarOptions();
-        QuilImageUploaderOptions imgUploader = new QuilImageUploaderOptions() {
+        QuillToolbarOptions toolbar = new QuillToolbarOptions();
+        QuillImageUploaderOptions imgUploader = new QuillImageUploaderOptions() {
             DocumentUploadUrl = uploadUrl,
             DocumentUploadParam = options.DocumentUploadParam,
         };
@@ -40,7 +40,7 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
         // added below still reach the returned options.
         quillOptions.Modules = moduleOptions;
         quillOptions.Formats = formats;
-        moduleOptions.Toolbar = test;
+        moduleOptions.Toolbar = toolbar;
         moduleOptions.ImageUploader = imgUploader;
         quillOptions.Placeholder = options.Placeholder;
 
@@ -59,7 +59,7 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
                 formats.Add("size");
             }
 
-            test.Add(fonts);
+            toolbar.Add(fonts);
         }
 
         if (options.Buttons?.UndoRedo == true) {
@@ -68,7 +68,7 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
         }
 
         if (options.Buttons?.Header == true) {
-            test.Add(new List<object>() { new { header = "1" }, new { header = "2" } });
+            toolbar.Add(new List<object>() { new { header = "1" }, new { header = "2" } });
             formats.Add("header");
         }
 
@@ -76,7 +76,7 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
         if (options.Buttons?.BasicTextFormatting == true) {
             // BasicTextFormatting adds all four buttons, and the individual Bold, Italic,
             // Underline and Strike flags are then ignored.
-            test.Add(new List<object>() { "bold", "italic", "underline", "strike" });
+            toolbar.Add(new List<object>() { "bold", "italic", "underline", "strike" });
             formats.AddRange(["italic", "bold", "underline", "strike"]);
         }
         else {
@@ -98,7 +98,7 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
 
             // A group is added only if it has buttons, so the toolbar never gets an empty group.
             if (listOfBasicTextButtons.Any()) {
-                test.Add(listOfBasicTextButtons);
+                toolbar.Add(listOfBasicTextButtons);
                 formats.AddRange(listOfBasicFormats);
             }
         }
@@ -114,7 +114,7 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
                 sub_super_script.Add(new { script = "sub" });
             }
             if (sub_super_script.Any()) {
-                test.Add(sub_super_script);
+                toolbar.Add(sub_super_script);
                 formats.Add("script");
             }
         }
@@ -140,7 +140,7 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
             }
 
             // The group is added even when only indentation is on.
-            test.Add(listOption);
+            toolbar.Add(listOption);
 
             if (options.Buttons?.List == true || options.Buttons?.OrderedList == true || options.Buttons?.UnorderedList == true) {
                 formats.Add("list");
@@ -154,14 +154,14 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
         // 4. BlockQuote and CodeBlock
         if (options.Buttons?.BlockQuote == true) {
             // The BlockQuote flag also brings in the code-block button and format.
-            test.Add(new List<object>() { "blockquote", "code-block" });
+            toolbar.Add(new List<object>() { "blockquote", "code-block" });
             formats.AddRange(new[] { "blockquote", "code-block" });
         }
 
         // 5. Alignment
         if (options.Buttons?.Alignment == true) {
             // An empty align list makes Quill show its default alignment choices.
-            test.Add(new List<object>() { new { align = new List<object>() { } } });
+            toolbar.Add(new List<object>() { new { align = new List<object>() { } } });
             formats.Add("align");
         }
 
@@ -179,7 +179,7 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
                 formats.Add("background");
             }
 
-            test.Add(listOfColours);
+            toolbar.Add(listOfColours);
         }
 
         // 7. Attachments
@@ -205,13 +205,13 @@ public class QuillHtmlEditorWrapper : BaseJSHtmlEditorWrapper<QuillOptions> {
                 formats.Add("attachment");
                 // The attachment uploader is configured only for file upload. It uses the same URL
                 // and parameter as the image uploader.
-                moduleOptions.AttachmentUploader = new QuilAttachmentUploaderOptions() {
+                moduleOptions.AttachmentUploader = new QuillAttachmentUploaderOptions() {
                     DocumentUploadUrl = uploadUrl,
                     DocumentUploadParam = options.DocumentUploadParam,
                 };
             }
 
-            test.Add(listOfMediaButtons);
+            toolbar.Add(listOfMediaButtons);
         }
 
         if (options.Buttons?.CodeView == true) {

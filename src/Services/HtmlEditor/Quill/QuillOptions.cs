@@ -31,9 +31,9 @@ public class QuillModuleOptions {
 
     public QuillHtmlEditButtonOptions? HtmlEditButton { get; set; }
 
-    public QuilImageUploaderOptions? ImageUploader { get; set; }
+    public QuillImageUploaderOptions? ImageUploader { get; set; }
 
-    public QuilAttachmentUploaderOptions? AttachmentUploader { get; set; }
+    public QuillAttachmentUploaderOptions? AttachmentUploader { get; set; }
 
     public QuillClipboardOptions Clipboard { get; set; } = new QuillClipboardOptions();
 
@@ -57,10 +57,10 @@ public abstract class BaseUploaderOptions {
     public string? DocumentUploadParam { get; set; } = "file";
 }
 
-public class QuilImageUploaderOptions : BaseUploaderOptions {
+public class QuillImageUploaderOptions : BaseUploaderOptions {
 }
 
-public class QuilAttachmentUploaderOptions : BaseUploaderOptions {
+public class QuillAttachmentUploaderOptions : BaseUploaderOptions {
 }
 
 /// <summary>
