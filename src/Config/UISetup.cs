@@ -19,10 +19,10 @@ public class UISetup : ISetupAction
 
     public void Initialize()
     {
-        var config = Config.GetSettings<TorrivoOAuthSettings>("TorrivoSpaOAuthSettings");
+        var authSettings = Config.GetSettings<TorrivoOAuthSettings>("TorrivoSpaOAuthSettings");
 
         // Always overwrites EnableAuth, including any value set before setup ran.
-        UIConfig.EnableAuth = !config.Disabled;
+        UIConfig.EnableAuth = !authSettings.Disabled;
 
         // An AppAssembly that was already set is kept, and so are its AdditionalAssemblies.
         if (UIConfig.AppAssembly == null)

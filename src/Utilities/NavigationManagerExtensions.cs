@@ -59,11 +59,11 @@ public static class NavigationManagerExtensions
     {
         var queryDictionary = QueryHelpers.ParseQuery(navigationManager.ToAbsoluteUri(navigationManager.Uri).Query);
 
-        if (queryDictionary.TryGetValue(key, out var stringindices))
+        if (queryDictionary.TryGetValue(key, out var values))
         {
             // For a repeated key the StringValues are joined with commas before parsing, e.g.
             // "?id=1&id=2" gives "1,2".
-            value = stringindices.ToString().ParseAs<TParameter>();
+            value = values.ToString().ParseAs<TParameter>();
             return true;
         }
         value = default;
